@@ -1,0 +1,9 @@
+using UnityEngine;
+using Zenject;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+public class BossCombatTime : MonoBehaviour
+{
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class GroupComponent : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void OnEnable()
+    {
+			
+    }
+}

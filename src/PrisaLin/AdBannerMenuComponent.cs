@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace PrisaLin
+{
+    /// <summary>
+    /// Has no body of its own.
+    /// </summary>
+    public class AdBannerMenuComponent : MonoBehaviour
+    {
+    }
+}

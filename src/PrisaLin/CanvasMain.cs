@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace PrisaLin
+{
+    /// <summary>
+    /// Has no body of its own.
+    /// </summary>
+    public class CanvasMain : MonoBehaviour
+    {
+    }
+
+
+
+}

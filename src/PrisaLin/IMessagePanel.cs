@@ -1,0 +1,13 @@
+using Common;
+
+
+namespace PrisaLin
+{
+    /// <summary>
+    /// Message panel driven by its mediator.
+    /// </summary>
+    public interface IMessagePanel
+    {
+        void SetDependencies(IMessagePanelMediator messagePanelMediator);
+    }
+}

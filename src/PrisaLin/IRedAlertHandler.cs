@@ -1,0 +1,14 @@
+using Common.TagBinder;
+using Common.Utils;
+using System;
+
+namespace PrisaLin
+{
+    /// <summary>
+    /// Raises ClickButton.
+    /// </summary>
+    public interface IRedAlertHandler
+    {
+        event EventHandler ClickButton;
+    }
+}

@@ -1,0 +1,18 @@
+using Common;
+using System;
+
+namespace PrisaLin
+{
+    /// <summary>
+    /// BeforeOpenWindow carries only the window type, not an IWindow. CreateWindow args are
+    /// untyped, so their count and order must match what that window type reads.
+    /// </summary>
+    public interface IWindowsManager
+    {
+		event EventHandler<EventArgsGeneric<IWindow>> BeforeCloseWindow;
+		event EventHandler<EventArgsGeneric<LogicAtomWindow>> BeforeOpenWindow;
+		void CloseWindow(IWindow popup);
+        void CreateWindow(LogicAtomWindow windowType, bool isModal, Action<IWindow> callbackDone, params object[] args);
+		bool IsActiveModal ();
+    }
+}

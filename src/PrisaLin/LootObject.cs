@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace PrisaLin {
+	public class LootObject : MonoBehaviour {
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace PrisaLin
+{
+	/// <summary>
+	/// Undefined is 0 and is the default.
+	/// </summary>
+	public enum ProcessState
+	{
+		Undefined,
+		Completed,
+		Uncompleted,
+	}
+}

@@ -1,0 +1,17 @@
+using Common;
+
+namespace PrisaLin
+{
+	public class RoomModelData
+	{
+		public string name = string.Empty;
+		public int level = 1;
+
+		public bool isNew;
+		public bool isAvailable;
+		public bool isBought;
+		public bool isCurrent;
+
+		public int index;
+	}
+}

@@ -1,0 +1,12 @@
+namespace PrisaLin
+{
+    /// <summary>
+    /// This is the key type for the ITutorialHint binder.
+    /// </summary>
+    public enum TutorialEnum
+    {
+        Undefined,
+        CloseMessageButton,
+        CloseRewardButton,
+    }
+}

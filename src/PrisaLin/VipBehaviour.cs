@@ -1,0 +1,17 @@
+using UI.Views.HUD_contr;
+
+namespace PrisaLin
+{
+    /// <summary>
+    /// Empty behaviour with only a constructor.
+    /// </summary>
+    public class VipBehaviour : ICrewBehaviour
+    {
+        public VipBehaviour()
+        {
+           
+        }
+
+      
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using SimpleJSON;
+using PrisaLin;
+
+/// <summary>
+/// Empty MonoBehaviour.
+/// </summary>
+public class TeleportController : MonoBehaviour
+{
+    public TeleportController()
+    {
+       
+    }
+
+    private void Start()
+    {
+       
+    }
+
+    private void Update()
+    {    
+       
+    }
+    
+        
+}
