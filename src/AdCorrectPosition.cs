@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Common;
+using PrisaLin;
 
 public class AdCorrectPosition : UnityEngine.MonoBehaviour {
     IAdvertisement _advertisement;

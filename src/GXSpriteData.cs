@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Sprite name and rectangle; both start empty rather than null.

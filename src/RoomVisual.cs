@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using PrisaLin;
 
 [RequireComponent(typeof(MeshFilter))]
 [RequireComponent(typeof(MeshRenderer))]

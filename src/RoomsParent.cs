@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common;
-using Apps;
 using Zenject;
 using PrisaLin;
 

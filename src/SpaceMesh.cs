@@ -1,4 +1,3 @@
-using Galactic.Game;
 using UnityEngine;
 using System.Collections.Generic;
 using PrisaLin;

@@ -1,3 +1,4 @@
+using PrisaLin;
 using Zenject;
 
 public class UIElementClickHandler : IUIElementClickHandler {

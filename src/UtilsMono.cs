@@ -9,7 +9,7 @@ public class UtilsMono : MonoBehaviour {
     /// <summary>
     /// Nothing is scheduled while no instance exists, so the callback is silently dropped.
     /// </summary>
-    public static void Wait<T>(float time, Action<T> callback, T prm)
+    public static void Wait<T>(float time, Action<T> callback, T prm = default(T))
     {
         if (Instance) Instance.StartCoroutine(Instance.WaitCoroutine<T>(time, callback, prm));
     }

@@ -18,7 +18,7 @@ namespace Common
         /// <summary>
         /// Throws when the key is already bound, so each logic unit can have only one source.
         /// </summary>
-        public void BindSource(T logicUnit, IEventSource eventSource, Action<object[]> args)
+        public void BindSource(T logicUnit, IEventSource eventSource, Action<object[]> args = null)
         {
             if (_BinderUnits.ContainsKey(logicUnit))
                 throw new UnityException("Key already exist " + logicUnit);

@@ -3,7 +3,6 @@ using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.Multiplayer;
 using GooglePlayGames.BasicApi.Nearby;
 using GooglePlayGames.Native.PInvoke;
-using GooglePlayGames.OurUtils;
 using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames

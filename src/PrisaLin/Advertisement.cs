@@ -1,7 +1,7 @@
 namespace PrisaLin
 {
     using System;
-    using PrisaLin.Common;
+    using Common;
     using UnityEngine;
 
     public class Advertisement : IAdvertisement

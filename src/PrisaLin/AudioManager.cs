@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Common;
-using PrisaLin.UI;
 
 namespace PrisaLin
 {
@@ -314,7 +313,7 @@ namespace PrisaLin
 
         }
 
-        public static void FadeEffect(float fadeOutTime, float holdTime, float fadeInTime)
+        public static void FadeEffect(float fadeOutTime, float holdTime, float fadeInTime = 0.5f)
         {
             // These two entry points are the only ones that return quietly without an instance.
             if(!Instance) {

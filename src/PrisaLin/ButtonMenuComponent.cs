@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Common;
-using Common.Systems;
-using Fabrics;
-using Sounds;
 
 namespace PrisaLin
 {

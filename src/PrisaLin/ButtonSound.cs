@@ -1,4 +1,3 @@
-using Sounds;
 using System;
 
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using Common;
-using SimpleJson;
 using UnityEngine;
 
 namespace PrisaLin

@@ -2,7 +2,6 @@ namespace PrisaLin
 {
     using System;
     using UnityEngine;
-    using UnityEngine.Audio;
     using Zenject;
     using Random = UnityEngine.Random;
 

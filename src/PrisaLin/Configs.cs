@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
-using PrisaLin.Common;
+using Common;
 using UnityEngine;
 
 namespace PrisaLin

@@ -3,10 +3,7 @@ using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using PrisaLin.Configs;
-using CodeStage.AntiCheat.ObscuredTypes;
 using Common;
-using UI.Views;
 using Zenject;
 
 namespace PrisaLin

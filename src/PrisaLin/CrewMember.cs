@@ -3,8 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
-using PrisaLin.Configs;
-using UI.Popups;
 using Zenject;
 
 namespace PrisaLin

@@ -1,6 +1,5 @@
 using System;
 using Common;
-using Common.Debug;
 using UnityEngine;
 
 namespace PrisaLin{

@@ -54,7 +54,7 @@ namespace PrisaLin
 		}
 
 		//------------------------
-		public void Load(Action callbackDone)
+		public void Load(Action callbackDone = null)
 		{
 			Action<object> tmpAction = delegate(object dt) 
 			{

@@ -36,8 +36,8 @@ namespace PrisaLin
 
         void Update()
         {
-            commands.Execute(doNextIfCompleted: false);
-            commandsActions.Execute(doNextIfCompleted: false);
+            commands.Execute(false);
+            commandsActions.Execute(false);
         }
 
         void OnUpdateValues(object sender, EventArgs e)

@@ -1,4 +1,3 @@
-using Audio;
 using UnityEngine;
 
 namespace PrisaLin

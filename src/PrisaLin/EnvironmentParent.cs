@@ -2,11 +2,6 @@ using UnityEngine;
 
 namespace PrisaLin
 {
-	public interface ISpaceEnvironment
-	{
-		void SetEnable(bool enabled);
-	}
-
 	public class SpaceEnvironment : MonoBehaviour, ISpaceEnvironment
 	{
 		private EnvironmentManager[] managers;

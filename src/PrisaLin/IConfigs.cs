@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Common.JsonParser;
 using Common;
 using System.Collections.ObjectModel;
-using MiniJSON;
 
 namespace PrisaLin
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.TagBinder;
 using Common;
 
 namespace PrisaLin

@@ -1,6 +1,5 @@
 using System;
 using Common;
-using Common.TagBinder;
 using UnityEngine;
 
 namespace PrisaLin

@@ -7,7 +7,6 @@ namespace PrisaLin
     /// <summary>
     /// Delegate types declared next to IItemPanel.
     /// </summary>
-    public delegate void DestroyBuyItem(BuyItemList item);
     public delegate void StartNotifying();
 
     /// <summary>

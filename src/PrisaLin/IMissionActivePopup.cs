@@ -1,5 +1,4 @@
 using Common;
-using Common.ResourceManagers;
 using UnityEngine;
 
 namespace PrisaLin

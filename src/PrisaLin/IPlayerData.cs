@@ -1,5 +1,4 @@
 using Common;
-using Common.JsonParser;
 using System;
 using System.Collections.ObjectModel;
 

@@ -1,5 +1,3 @@
-using Common.TagBinder;
-using Common.Utils;
 using System;
 
 namespace PrisaLin

@@ -8,8 +8,8 @@ namespace PrisaLin
         /// Adding and removing report through callbacks; work that needs the change belongs in the
         /// callback, not after the call.
         /// </summary>
-        void RemoveTimer(TimerKey tk, Action onRemoved);
-        void AddTimer(Timer timer, Action onTimerAdded);
+        void RemoveTimer(TimerKey tk, Action onRemoved = null);
+        void AddTimer(Timer timer, Action onTimerAdded = null);
         Timer GetTimer(TimerKey key);
         void Pause(TimerKey key);
         void Resume(TimerKey key);

@@ -11,6 +11,7 @@ namespace PrisaLin
     {
 		/// <summary>
 		/// Event being called before window is about to close.
+		/// BeforeClose passes the window itself, so one handler can serve several windows.
 		/// </summary>
         event EventHandler<EventArgsGeneric<IWindow>> BeforeClose;
 

@@ -12,7 +12,7 @@ namespace PrisaLin
 		event EventHandler<EventArgsGeneric<IWindow>> BeforeCloseWindow;
 		event EventHandler<EventArgsGeneric<LogicAtomWindow>> BeforeOpenWindow;
 		void CloseWindow(IWindow popup);
-        void CreateWindow(LogicAtomWindow windowType, bool isModal, Action<IWindow> callbackDone, params object[] args);
+        void CreateWindow(LogicAtomWindow windowType, bool isModal = false, Action<IWindow> callbackDone = null, params object[] args);
 		bool IsActiveModal ();
     }
 }

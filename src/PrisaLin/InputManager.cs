@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 
 
-using ServiceLocator;
 using UnityEngine.EventSystems;
 using Common;
 

@@ -1,4 +1,3 @@
-using Common.Defines;
 using UnityEngine;
 using UnityEngine.UI;
 

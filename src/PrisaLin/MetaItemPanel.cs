@@ -34,7 +34,7 @@ namespace PrisaLin
             // Shows progress as completed over required, for example 3\10 with a fill of 0.3. The
             // fill is not clamped, so any value above count1 gives more than 1.
             this.progress.text = completeTasks + @"\" + taskData.count1;
-            this.progressFilling.fillAmount = (float)completeTasks / taskData.count1;
+            this.progressFilling.fillAmount = (float)(completeTasks / taskData.count1);
 
             bool isDone = completeTasks >= taskData.count1;
             bool isItemCollected = tasksOwner.WasMetaRewardCollected(i);

@@ -79,7 +79,7 @@ namespace PrisaLin {
     /// <summary>
     /// Rounds each of the four currencies up before scaling.
     /// </summary>
-    public static MoneyData Multiply(MoneyData money, double coef) {
+    public static MoneyData Multiply(this MoneyData money, double coef) {
       money.softCurrency = Math.Ceiling(money.softCurrency) * coef;
       money.hardCurrency = Math.Ceiling(money.hardCurrency) * coef;
       money.intelCurrency = Math.Ceiling(money.intelCurrency) * coef;

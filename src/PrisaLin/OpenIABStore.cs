@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using UnityEngine;
-using Rotorz.ReorderableList;
 using OnePF;
 using System.Linq;
 using Common;

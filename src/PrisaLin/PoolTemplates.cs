@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using System;
 using UnityEngine.UI;
-using ServiceLocator;
 
 
 namespace PrisaLin

@@ -1,7 +1,5 @@
 using System;
 using Common;
-using Apps;
-using MiniJSON;
 
 namespace PrisaLin
 {

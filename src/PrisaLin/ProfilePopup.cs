@@ -1,4 +1,3 @@
-using Galaxy;
 using Common;
 using System;
 using System.IO;

@@ -1,5 +1,4 @@
 using Common;
-using Apps;
 using UnityEngine;
 
 namespace PrisaLin

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Common;
-using Apps;
 using UnityEngine;
 using Zenject;
 
@@ -87,7 +86,7 @@ namespace PrisaLin
 
                 // Resources.Load returns null for a missing asset, so resource.text would throw.
                 var resource = (TextAsset)Resources.Load(roomData.name);
-                var result = MiniJSON.MiniJSON.jsonDecode(resource.text) as Dictionary<String, System.Object>;
+                var result = MiniJSON.jsonDecode(resource.text) as Dictionary<String, System.Object>;
 
                 newData.DeSerialize(result);
                 Vector2 pos = _placeHolders[roomData.type];
@@ -192,7 +191,7 @@ namespace PrisaLin
         void OnCrewMemberCreated(object sender, EventArgsGeneric<ICrewMember> e)
         {
 			var _moveSpeed = 1;
-			ICrewMediator crewMediator = new CrewMediator(_map, _coroutine, _moveSpeed, _talkerTextMngr);
+			CrewMediator crewMediator = new CrewMediator(_map, _coroutine, _moveSpeed, _talkerTextMngr);
 			// With no spawn points loaded, the crew member spawns at cell 0.
 			int point = 0;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Galaxy;
 using PrisaLin;
 using Common;
 using System.Collections.Generic;

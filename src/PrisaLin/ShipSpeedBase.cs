@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Common;
-using Common.Text;
-using Common.Debug;
 using UnityEngine;
 
 namespace PrisaLin{

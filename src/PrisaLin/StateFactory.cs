@@ -1,5 +1,4 @@
 using Common;
-using Common.Debug;
 using Zenject;
 
 namespace PrisaLin{

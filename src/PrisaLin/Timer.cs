@@ -3,8 +3,7 @@ namespace PrisaLin
     using System;
 
     using PrisaLin;
-    using PrisaLin.Common;
-    using PrisaLin.Elements;
+    using Common;
 
     using UnityEngine;
 
@@ -28,7 +27,7 @@ namespace PrisaLin
             this.Enabled = false;
         }
 
-        public Timer(double interval, TimerType type, int id)
+        public Timer(double interval, TimerType type, int id = 0)
         {
             this.Key = new TimerKey(type, id);
             this.Interval = interval;

@@ -2,7 +2,6 @@ namespace PrisaLin
 {
     using System.Collections.Generic;
 
-    using PrisaLin.Elements;
 
     public class TimerKey
     {

@@ -4,7 +4,7 @@ namespace PrisaLin
     using System.Collections.Generic;
 
     using PrisaLin;
-    using PrisaLin.Common;
+    using Common;
 
     using Zenject;
 
@@ -43,7 +43,7 @@ namespace PrisaLin
                         }));
         }
 
-        public void AddTimer(Timer timer, Action onTimerAdded)
+        public void AddTimer(Timer timer, Action onTimerAdded = null)
         {
             var timerCommand = new CommandCallMethod(
                 "timer",
@@ -75,7 +75,7 @@ namespace PrisaLin
         /// Does not delete the entry. It marks the timer expired so OnTick drops it after its next
         /// pass. A null key runs the callback at once; a key that isn't stored never runs it.
         /// </summary>
-        public void RemoveTimer(TimerKey tk, Action onRemoved)
+        public void RemoveTimer(TimerKey tk, Action onRemoved = null)
         {
             if (tk == null)
             {

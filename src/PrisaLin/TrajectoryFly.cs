@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 
 using System;
 using UnityEngine.UI;
-using ServiceLocator;
 
 
 namespace PrisaLin

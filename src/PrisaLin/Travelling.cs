@@ -180,7 +180,7 @@ namespace PrisaLin {
         OnEndFlightToAnotherSystem();
 
         _saveManager.Resume();
-        _saveManager.Save(isBackgroundSave: false, forceSave: false);
+        _saveManager.Save(force: false, fromQuit: false);
       });
     }
 

@@ -75,5 +75,7 @@ namespace PrisaLin
         open_space_map,
         pass_star,
         upgrade_investment,
+        available_business_type_investment,
+        available_business_type_mission,
     }
 }

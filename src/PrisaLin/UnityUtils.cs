@@ -17,7 +17,7 @@ namespace PrisaLin {
 		/// </summary>
 		static string[] symbols = new[] { "", "", "k", "m", "b", "t", "aa", "bb", "cc", "dd", "ee", "ff", "gg", "hh", "ii", "jj", "kk", "ll", "mm", "nn" };
 
-		public static void InitializeList<T>(List<T> list, T[] array)
+		public static void InitializeList<T>(this List<T> list, T[] array)
 		{
 			if (list == null) {
 				return;
@@ -310,7 +310,7 @@ namespace PrisaLin {
 			return window;
 		}
 
-		public static T InstantiateTemplate<T>(GameObject prototype, GuiLayer guiLayer) where T : Component
+		public static T InstantiateTemplate<T>(this GameObject prototype, GuiLayer guiLayer) where T : Component
 		{
 			var go = GameObject.Instantiate(prototype);
 			var window = (T)go.GetComponent(typeof(T));

@@ -1,4 +1,3 @@
-using UI.Views.HUD_contr;
 
 namespace PrisaLin
 {

@@ -31,7 +31,7 @@ namespace PrisaLin
             return isOpenModal;
         }
 
-        public void CreateWindow(LogicAtomWindow windowType, bool isModal, Action<IWindow> callbackDone, params object[] args)
+        public void CreateWindow(LogicAtomWindow windowType, bool isModal = false, Action<IWindow> callbackDone = null, params object[] args)
         {
             // The flag only goes from false to true here; it is cleared when a queued modal window
             // closes.

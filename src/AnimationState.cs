@@ -1,0 +1,7 @@
+/// <summary>
+/// The state of a window's open/close animation (WindowAnimation).
+/// </summary>
+public enum AnimationState
+{
+    close,
+}

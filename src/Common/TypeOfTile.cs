@@ -1,0 +1,9 @@
+// Common.TypeOfTile: passability of a crew map tile (missing project type).
+namespace Common
+{
+    public enum TypeOfTile
+    {
+        empty,
+        wall
+    }
+}

@@ -1,0 +1,9 @@
+// Direction a scroll view moves to (ScrollViewController).
+namespace PrisaLin
+{
+    public enum DirectionMove
+    {
+        Next,
+        Prev,
+    }
+}

@@ -1,0 +1,9 @@
+// Whether the ship's engine runs (ShipEngine).
+namespace PrisaLin
+{
+    public enum EngineState
+    {
+        On,
+        Off,
+    }
+}

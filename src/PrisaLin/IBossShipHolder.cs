@@ -1,0 +1,7 @@
+// Contract of the boss ship holder (BossShipHolder); nothing is called through it.
+namespace PrisaLin
+{
+    public interface IBossShipHolder
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Service contract of ModifiedShipSpeedDelta, which has no members: a marker.
+namespace PrisaLin
+{
+    public interface IModifiedShipSpeedDelta
+    {
+    }
+}

@@ -1,0 +1,36 @@
+// App42 callback for a user-service call (create user): reports true on success, false on failure.
+using System;
+using UnityEngine;
+using com.shephertz.app42.paas.sdk.csharp;
+
+namespace PrisaLin
+{
+    public class UserResponse : App42CallBack
+    {
+        private string result = string.Empty;
+        private Action<bool> callback = (bool a) => { };
+
+        public UserResponse(Action<bool> _callback)
+        {
+            callback = _callback;
+        }
+
+        public void OnSuccess(object obj)
+        {
+            result = obj.ToString();
+            callback(true);
+        }
+
+        public void OnException(Exception e)
+        {
+            result = e.ToString();
+            Debug.Log("Exception is : " + e);
+            callback(false);
+        }
+
+        public string getResult()
+        {
+            return result;
+        }
+    }
+}

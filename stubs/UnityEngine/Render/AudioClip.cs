@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.AudioClip: a silent clip with a length (see README).
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        // Seconds; the engine stand-in may set it for a loaded clip.
+        public float length { get; internal set; }
+    }
+}

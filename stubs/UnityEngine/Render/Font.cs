@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.Font: a named font; glyph sizes come from TextGenerator (see README).
+namespace UnityEngine
+{
+    public sealed class Font : Object
+    {
+        public Font()
+        {
+        }
+
+        public Font(string name)
+        {
+            this.name = name;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for UnityEngine.UIVertex and UILineInfo, the output of TextGenerator (see README).
+namespace UnityEngine
+{
+    public struct UIVertex
+    {
+        public Vector3 position;
+        public Color32 color;
+        public Vector2 uv0;
+    }
+
+    public struct UILineInfo
+    {
+        public int startCharIdx;
+        public int height;
+        public float topY;
+    }
+}
