@@ -221,6 +221,15 @@ namespace UnityEngine
                     }
                 }
             }
+            // A placeholder gives what it is asked for.
+            if (result.Count == 0 && isPlaceholder)
+            {
+                T own = GetComponent<T>();
+                if (own != null)
+                {
+                    result.Add(own);
+                }
+            }
             return result.ToArray();
         }
 

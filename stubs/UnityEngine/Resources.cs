@@ -53,8 +53,8 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        // A file "<path>.asset" is a ScriptableObject (JSON), "<path>.prefab" (content unused) a
-        // placeholder prefab, any other file a TextAsset. With no file (or one of another type), a
+        // A file "<path>.asset" is a ScriptableObject (JSON), "<path>.prefab" a placeholder prefab
+        // (see Serialization.ReadPrefab), any other file a TextAsset. With no file (or one of another type), a
         // GameObject or component type gets a placeholder prefab, other asset types a blank asset
         // named after the path; TextAsset, ScriptableObject and untyped loads get null.
         public static Object Load(string path, Type systemTypeInstance)
@@ -180,7 +180,7 @@ namespace UnityEngine
                 }
                 if (file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))
                 {
-                    return PlaceholderPrefab(name);
+                    return Serialization.ReadPrefab(File.ReadAllText(file), name);
                 }
                 TextAsset text = new TextAsset(File.ReadAllBytes(file));
                 text.name = name;

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
+using System.Runtime.Loader;
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 
@@ -246,7 +247,7 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
-                if (f.DeclaringType.Assembly != typeof(Object).Assembly && f.GetValue(target) == null)
+                if ((f.DeclaringType.Assembly != typeof(Object).Assembly || IsArt(f.FieldType)) && f.GetValue(target) == null)
                 {
                     object blank = Blank(f.FieldType, f.Name, owner, nesting);
                     if (blank != null)
@@ -255,6 +256,14 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        // The stand-ins' own fields are filled only with missing art (a sprite, material, mesh,
+        // clip, font, texture or animator controller), not with objects that change behaviour.
+        private static bool IsArt(Type t)
+        {
+            return typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)
+                && !typeof(RenderTexture).IsAssignableFrom(t) && !t.IsAbstract;
         }
 
         private static object Blank(Type t, string name, GameObject owner, int nesting)
@@ -327,9 +336,15 @@ namespace UnityEngine
             return found;
         }
 
+        // The assemblies loaded beside the engine (its load context), as the player loads the game's.
+        private static IEnumerable<Assembly> GameAssemblies
+        {
+            get { return AssemblyLoadContext.GetLoadContext(typeof(Object).Assembly).Assemblies; }
+        }
+
         private static IEnumerable<Type> AllTypes()
         {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (Assembly a in GameAssemblies)
             {
                 string n = a.GetName().Name;
                 if (n.StartsWith("System") || n.StartsWith("Microsoft") || n == "netstandard" || n == "mscorlib")
@@ -363,7 +378,7 @@ namespace UnityEngine
             {
                 return found;
             }
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (Assembly a in GameAssemblies)
             {
                 found = found ?? a.GetType(name);
             }
@@ -401,6 +416,48 @@ namespace UnityEngine
                 ReadFields(asset, root);
                 asset.name = assetName;
                 return asset;
+            }
+        }
+
+        // A prefab: a placeholder GameObject. A file with content is a JSON object naming only what
+        // the code finds by name or reads as data: "children" (names, or objects of this same form
+        // with a "name") and "components" (objects whose "class" names the component and whose
+        // other keys are its serialized fields).
+        internal static GameObject ReadPrefab(string json, string assetName)
+        {
+            GameObject prefab = Resources.PlaceholderPrefab(assetName);
+            if (json.IndexOf('{') >= 0)
+            {
+                JsonDocumentOptions options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+                using (JsonDocument doc = JsonDocument.Parse(json, options))
+                {
+                    ReadPrefabPart(prefab, doc.RootElement);
+                }
+            }
+            return prefab;
+        }
+
+        private static void ReadPrefabPart(GameObject go, JsonElement spec)
+        {
+            JsonElement list;
+            if (spec.TryGetProperty("components", out list))
+            {
+                foreach (JsonElement c in list.EnumerateArray())
+                {
+                    ReadFields(go.GetComponent(FindType(c.GetProperty("class").GetString())), c);
+                }
+            }
+            if (spec.TryGetProperty("children", out list))
+            {
+                foreach (JsonElement c in list.EnumerateArray())
+                {
+                    bool named = c.ValueKind == JsonValueKind.String;
+                    GameObject child = go.CreateChildPlaceholder(named ? c.GetString() : c.GetProperty("name").GetString());
+                    if (!named)
+                    {
+                        ReadPrefabPart(child, c);
+                    }
+                }
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for Zenject.IInitializable (a marker here: the container has no kernel that calls it).
+// Stand-in for Zenject.IInitializable (nothing calls it by itself here: the container has no kernel).
 namespace Zenject
 {
     public interface IInitializable

@@ -18,18 +18,6 @@ namespace UnityEngine
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
 
-        public bool Contains(Vector3 p)
-        {
-            Vector3 lo = min, hi = max;
-            return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
-        }
-
         // Slab test; distance is from the ray origin to the entry point (0 when inside).
         public bool IntersectRay(Ray ray, out float distance)
         {

@@ -37,17 +37,14 @@ namespace UnityEngine
         }
 
         public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
-        public static Color operator -(Color x, Color y) { return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a); }
-        public static Color operator *(Color x, Color y) { return new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a); }
         public static Color operator *(Color x, float d) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
-        public static Color operator *(float d, Color x) { return x * d; }
         public static Color operator /(Color x, float d) { return new Color(x.r / d, x.g / d, x.b / d, x.a / d); }
 
         // Approximate, as in Unity.
         public static bool operator ==(Color x, Color y)
         {
-            Color d = x - y;
-            return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 9.99999944E-11f;
+            float r = x.r - y.r, g = x.g - y.g, b = x.b - y.b, a = x.a - y.a;
+            return r * r + g * g + b * b + a * a < 9.99999944E-11f;
         }
 
         public static bool operator !=(Color x, Color y) { return !(x == y); }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Quaternion (headless engine stand-in; see README).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -61,7 +60,5 @@ namespace UnityEngine
                 2f * (xy + wz) * v.x + (1f - 2f * (xx + zz)) * v.y + 2f * (yz - wx) * v.z,
                 2f * (xz - wy) * v.x + 2f * (yz + wx) * v.y + (1f - 2f * (xx + yy)) * v.z);
         }
-
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Rect (headless engine stand-in; see README).
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Rect
@@ -18,27 +16,21 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public float x { get { return m_X; } set { m_X = value; } }
-        public float y { get { return m_Y; } set { m_Y = value; } }
-        public float width { get { return m_Width; } set { m_Width = value; } }
-        public float height { get { return m_Height; } set { m_Height = value; } }
+        public float x { get { return m_X; } }
+        public float y { get { return m_Y; } }
+        public float width { get { return m_Width; } }
+        public float height { get { return m_Height; } }
 
         public float xMin { get { return m_X; } }
         public float yMin { get { return m_Y; } }
         public float xMax { get { return m_X + m_Width; } }
         public float yMax { get { return m_Y + m_Height; } }
         public Vector2 size { get { return new Vector2(m_Width, m_Height); } }
-        public Vector2 center { get { return new Vector2(m_X + m_Width / 2f, m_Y + m_Height / 2f); } }
 
         // Used by the RectTransform stand-ins for hit tests.
         public bool Contains(Vector2 p)
         {
             return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_X, m_Y, m_Width, m_Height);
         }
     }
 }

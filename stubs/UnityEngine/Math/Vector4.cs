@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Vector4 (headless engine stand-in; see README).
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Vector4
@@ -20,7 +18,5 @@ namespace UnityEngine
 
         public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
         public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
-
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
     }
 }

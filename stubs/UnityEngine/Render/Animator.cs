@@ -9,10 +9,13 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
+        [SerializeField]
+        RuntimeAnimatorController m_Controller;
+
         // Bools and triggers; a trigger stays set until reset (no state machine consumes it).
         readonly Dictionary<string, bool> m_Params = new Dictionary<string, bool>();
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public RuntimeAnimatorController runtimeAnimatorController { get { return m_Controller; } set { m_Controller = value; } }
 
         // Stand-in for tests: the state last given to Play.
         public string currentState { get; private set; }

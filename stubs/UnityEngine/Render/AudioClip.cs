@@ -3,6 +3,11 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
+        // For blank placeholders (made by reflection).
+        AudioClip()
+        {
+        }
+
         // Seconds; the engine stand-in may set it for a loaded clip.
         public float length { get; internal set; }
     }

@@ -7,6 +7,12 @@ namespace UnityEngine
     {
         readonly Dictionary<int, object> values = new Dictionary<int, object>();
 
+        // For blank placeholders (made by reflection): missing art, with a blank texture.
+        Material() : this(Shader.Find("Standard"))
+        {
+            mainTexture = (Texture)System.Activator.CreateInstance(typeof(Texture2D), true);
+        }
+
         public Material(Shader shader)
         {
             this.shader = shader;
@@ -26,13 +32,13 @@ namespace UnityEngine
 
         public Texture mainTexture
         {
-            get { return Get<Texture>("_MainTex", null); }
+            get { return Get<Texture>(Shader.PropertyToID("_MainTex"), null); }
             set { values[Shader.PropertyToID("_MainTex")] = value; }
         }
 
         public Color color
         {
-            get { return Get("_Color", Color.white); }
+            get { return Get(Shader.PropertyToID("_Color"), Color.white); }
             set { values[Shader.PropertyToID("_Color")] = value; }
         }
 
@@ -48,15 +54,15 @@ namespace UnityEngine
         public void SetTextureOffset(string propertyName, Vector2 offset) { values[Shader.PropertyToID(propertyName + "_ST.offset")] = offset; }
 
         // Stand-in readers for tests (Unity has them too; src/ doesn't call them).
-        public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
-        public int GetInt(int nameID) { object v; return values.TryGetValue(nameID, out v) ? (int)v : 0; }
-        public Vector4 GetVector(int nameID) { object v; return values.TryGetValue(nameID, out v) ? (Vector4)v : new Vector4(); }
-        public Vector2 GetTextureOffset(string propertyName) { return Get(propertyName + "_ST.offset", Vector2.zero); }
+        public float GetFloat(string propertyName) { return Get(Shader.PropertyToID(propertyName), 0f); }
+        public int GetInt(int nameID) { return Get(nameID, 0); }
+        public Vector4 GetVector(int nameID) { return Get(nameID, new Vector4()); }
+        public Vector2 GetTextureOffset(string propertyName) { return Get(Shader.PropertyToID(propertyName + "_ST.offset"), Vector2.zero); }
 
-        T Get<T>(string propertyName, T fallback)
+        T Get<T>(int nameID, T fallback)
         {
             object v;
-            return values.TryGetValue(Shader.PropertyToID(propertyName), out v) && v is T ? (T)v : fallback;
+            return values.TryGetValue(nameID, out v) && v is T ? (T)v : fallback;
         }
     }
 }

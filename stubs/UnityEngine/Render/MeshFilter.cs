@@ -3,20 +3,23 @@ namespace UnityEngine
 {
     public sealed class MeshFilter : Component
     {
-        public Mesh sharedMesh { get; set; }
+        [SerializeField]
+        Mesh m_Mesh;
+
+        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
 
         // One mesh for both: made on first read if none was set.
         public Mesh mesh
         {
             get
             {
-                if (sharedMesh == null)
+                if (m_Mesh == null)
                 {
-                    sharedMesh = new Mesh();
+                    m_Mesh = new Mesh();
                 }
-                return sharedMesh;
+                return m_Mesh;
             }
-            set { sharedMesh = value; }
+            set { m_Mesh = value; }
         }
     }
 }

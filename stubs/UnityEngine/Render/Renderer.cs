@@ -1,15 +1,23 @@
 // Stand-in for UnityEngine.Renderer: keeps its material, sorting and property block (see README).
+// State is in [SerializeField] fields so Instantiate copies it, as Unity does.
 namespace UnityEngine
 {
     public class Renderer : Component
     {
+        [SerializeField]
         Material m_Material;
+        [SerializeField]
+        bool m_Enabled = true;
+        [SerializeField]
+        int m_SortingLayerID;
+        [SerializeField]
+        int m_SortingOrder;
         bool m_Instanced;
         readonly MaterialPropertyBlock m_Block = new MaterialPropertyBlock();
 
-        public bool enabled { get; set; } = true;
-        public int sortingLayerID { get; set; }
-        public int sortingOrder { get; set; }
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public int sortingLayerID { get { return m_SortingLayerID; } set { m_SortingLayerID = value; } }
+        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
 
         public Material sharedMaterial
         {

@@ -5,10 +5,10 @@ namespace UnityEngine
     {
         Vector2 pivot = new Vector2(0.5f, 0.5f);
 
-        // Stand-in: a blank 100x100 sprite, for placeholders.
-        public Sprite()
+        // A blank 100x100 sprite, for placeholders (made by reflection).
+        Sprite()
         {
-            texture = new Texture2D(100, 100);
+            texture = new Texture2D(100, 100, TextureFormat.RGBA32, false);
             textureRect = new Rect(0f, 0f, 100f, 100f);
         }
 

@@ -3,21 +3,17 @@ namespace UnityEngine
 {
     public sealed class SpriteRenderer : Renderer
     {
-        // Serialized, so a placeholder gets a blank sprite as a prefab would have one.
         [SerializeField]
         Sprite m_Sprite;
+        [SerializeField]
+        bool m_FlipX;
 
         public SpriteRenderer()
         {
             sharedMaterial = new Material(Shader.Find("Sprites/Default"));
         }
 
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
-
-        public bool flipX { get; set; }
+        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+        public bool flipX { get { return m_FlipX; } set { m_FlipX = value; } }
     }
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
             for (int l = 0; l < parts.Length; l++)
             {
                 float y = top - l * lineH;
-                m_Lines.Add(new UILineInfo { startCharIdx = start, height = lineH, topY = y });
+                m_Lines.Add(new UILineInfo { startCharIdx = start, height = lineH });
                 float x = left + (anchor % 3) * (ext.x - parts[l].Length * charW) / 2f;
                 int count = parts[l].Length + (l < parts.Length - 1 ? 1 : 0);
                 for (int i = 0; i < count; i++)

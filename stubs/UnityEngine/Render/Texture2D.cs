@@ -7,14 +7,15 @@ namespace UnityEngine
 {
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
+        // For blank placeholders (made by reflection): 2x2.
+        Texture2D()
+        {
+        }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             w = width;
             h = height;
-        }
-
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height)
-        {
         }
 
         public void Apply(bool updateMipmaps = true) { }

@@ -5,13 +5,11 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Color32 color;
-        public Vector2 uv0;
     }
 
     public struct UILineInfo
     {
         public int startCharIdx;
         public int height;
-        public float topY;
     }
 }
