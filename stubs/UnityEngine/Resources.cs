@@ -54,7 +54,8 @@ namespace UnityEngine
         }
 
         // A file "<path>.asset" is a ScriptableObject (JSON), "<path>.prefab" a placeholder prefab
-        // (see Serialization.ReadPrefab), any other file a TextAsset. With no file (or one of another type), a
+        // (see Serialization.ReadPrefab), "<path>.wav" a sound (blank: nothing is played), any other
+        // file a TextAsset. With no file (or one of another type), a
         // GameObject or component type gets a placeholder prefab, other asset types a blank asset
         // named after the path; TextAsset, ScriptableObject and untyped loads get null.
         public static Object Load(string path, Type systemTypeInstance)
@@ -181,6 +182,10 @@ namespace UnityEngine
                 if (file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase))
                 {
                     return Serialization.ReadPrefab(File.ReadAllText(file), name);
+                }
+                if (file.EndsWith(".wav", StringComparison.OrdinalIgnoreCase))
+                {
+                    return Serialization.BlankAsset(typeof(AudioClip), name);
                 }
                 TextAsset text = new TextAsset(File.ReadAllBytes(file));
                 text.name = name;

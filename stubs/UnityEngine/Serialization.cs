@@ -419,10 +419,14 @@ namespace UnityEngine
             }
         }
 
+        // The prefab being read: a field value "./a/b" names a part of it (see ReadPrefab).
+        private static GameObject prefabRoot;
+
         // A prefab: a placeholder GameObject. A file with content is a JSON object naming only what
         // the code finds by name or reads as data: "children" (names, or objects of this same form
         // with a "name") and "components" (objects whose "class" names the component and whose
-        // other keys are its serialized fields).
+        // other keys are its serialized fields; a Unity object field given as "./path" takes that
+        // part of the prefab).
         internal static GameObject ReadPrefab(string json, string assetName)
         {
             GameObject prefab = Resources.PlaceholderPrefab(assetName);
@@ -431,10 +435,18 @@ namespace UnityEngine
                 JsonDocumentOptions options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
                 using (JsonDocument doc = JsonDocument.Parse(json, options))
                 {
+                    prefabRoot = prefab;
                     ReadPrefabPart(prefab, doc.RootElement);
+                    prefabRoot = null;
                 }
             }
             return prefab;
+        }
+
+        private static Object PrefabPart(string path, Type t)
+        {
+            GameObject part = prefabRoot.transform.Find(path.Substring(2)).gameObject;
+            return t == typeof(GameObject) ? part : t == typeof(Transform) ? part.transform : part.GetComponent(t);
         }
 
         private static void ReadPrefabPart(GameObject go, JsonElement spec)
@@ -499,7 +511,11 @@ namespace UnityEngine
             }
             if (typeof(Object).IsAssignableFrom(t))
             {
-                return v.ValueKind == JsonValueKind.String ? Resources.Load(v.GetString(), t) : null;
+                if (v.ValueKind != JsonValueKind.String)
+                {
+                    return null;
+                }
+                return prefabRoot != null && v.GetString().StartsWith("./") ? PrefabPart(v.GetString(), t) : Resources.Load(v.GetString(), t);
             }
             if (t.IsArray || IsList(t))
             {
