@@ -6,6 +6,8 @@ using System.Reflection;
 using Host;
 using PrisaLin;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Zenject;
 
 namespace Tests
@@ -39,6 +41,31 @@ namespace Tests
             {
                 EngineLoop.RunFrame(frame);
             }
+        }
+
+        /// <summary>The player's tap on the screen: a touch that begins, for one frame.</summary>
+        public static void Tap(Vector2 screenPosition)
+        {
+            EngineLoop.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began, position = screenPosition });
+            EngineLoop.RunFrame(0.1f);
+        }
+
+        /// <summary>The player's click on a UI button (refused, as on a device, while it isn't interactable).</summary>
+        public static void Click(Button button)
+        {
+            button.OnPointerClick(new PointerEventData(EventSystem.current));
+            EngineLoop.RunFrame(0.1f);
+        }
+
+        /// <summary>Ends the tutorial, as a player who has been through it.</summary>
+        public static void SkipTutorial()
+        {
+            Resolve<ITutorial>().Stop(true);
+        }
+
+        public static T Find<T>() where T : UnityEngine.Object
+        {
+            return UnityEngine.Object.FindObjectOfType<T>();
         }
 
         /// <summary>A field of the game's object that the player sees but the code keeps private.</summary>
