@@ -372,6 +372,7 @@ namespace PrisaLin
     void OnStartGame(object sender, EventArgs e)
     {
       isPossibleSave = true;
+      Load(() => { });
     }
     #endregion
   }

@@ -64,7 +64,7 @@ namespace PrisaLin
         {
             var p = _playerData;
             loginButton.interactable = p.Mail != string.Empty && p.Password != string.Empty;
-            logoutButton.interactable = !loginButton.interactable;
+            logoutButton.interactable = loginButton.interactable;
         }
 
         public void OnMailEndClick()

@@ -13,7 +13,7 @@ namespace PrisaLin
             PopupDataContext context = new PopupDataContext();
             context.Friends = friends;
             context.ResourcesManager = resourcesManager;
-            popupsManager.CreateWindow(LogicAtomWindow.FacebookFriendsPopup, true);
+            popupsManager.CreateWindow(LogicAtomWindow.FacebookFriendsPopup, true, null, context);
         }
 
 
@@ -22,6 +22,7 @@ namespace PrisaLin
             _PopupManager = windowsManager;
             _resourcesManager = context.ResourcesManager;
             LoadVisualPart( (FacebookFriendDlg dlg) => {
+                dlg.OnWindowClose = CloseView;
                 dlg.SetDependencies(windowsManager, context);
                 dlg.Init(context.Friends);
             });

@@ -9,17 +9,29 @@ namespace PrisaLin
     /// </summary>
     public class MailPopup: BaseView, IPopupDependencies
     {
+        private Common.IResourcesManager _resourcesManager;
+
         public static void Show(IWindowsManager popupsManager, IPlayerEventsListener playerEventsListener, IPlayerData playerData, 
-                                IBackendService backEndService, ICalculateIndexStar calculateIndexStar)
+                                IBackendService backEndService, ICalculateIndexStar calculateIndexStar, IPlayerWallet playerWallet, Common.IResourcesManager resourcesManager)
         {
+            PopupDataContext context = new PopupDataContext();
+            context.PlayerEventsListener = playerEventsListener;
+            context.PlayerData = playerData;
+            context.BackendService = backEndService;
+            context.CalculateIndexStar = calculateIndexStar;
+            context.PlayerMoney = playerWallet;
+            context.ResourcesManager = resourcesManager;
+            popupsManager.CreateWindow(LogicAtomWindow.MailPopup, true, null, context);
         }
         
         public void SetDependencies(IWindowsManager windowsManager, PopupDataContext context)
         {
 			_PopupManager = windowsManager;
+            _resourcesManager = context.ResourcesManager;
             
             LoadVisualPart(delegate(EmailDlg dlg)
             {
+                dlg.OnWindowClose = CloseView;
                 dlg.SetDependencies(windowsManager, context);
             });
         }
@@ -38,6 +50,7 @@ namespace PrisaLin
 				done.Invoke(dlg);
             };
             data.parent = transform;
+            _resourcesManager.InstantiatePrefab(data);
 		}
 
 	}

@@ -235,7 +235,7 @@ namespace PrisaLin {
                     FB.API("/me/taggable_friends", HttpMethod.GET, delegate (IGraphResult result) {
                         // On a Graph error the popup stays open and nothing is shown.
                         if (string.IsNullOrEmpty(result.Error)) {
-                            CloseView();
+                            _windowsManager.CloseWindow(_mediator);
                             FacebookFriendsPopup.Show(_windowsManager, _resourcesManager, _backendService, (Dictionary<string, object>)result.ResultDictionary);
                         }
                     }, null);
@@ -245,8 +245,8 @@ namespace PrisaLin {
         }
 
         public void OnMailButtonClick() {
-            CloseView();
-            MailPopup.Show(_windowsManager, _playerEventsListener, _playerData, _backendService, _calculateIndexStar);
+            _windowsManager.CloseWindow(_mediator);
+            MailPopup.Show(_windowsManager, _playerEventsListener, _playerData, _backendService, _calculateIndexStar, _playerWallet, _resourcesManager);
         }
 
         /// <summary>

@@ -80,6 +80,10 @@ namespace PrisaLin
                     return _container.Instantiate<MenuMediator>();
                 case LogicAtomWindow.Settings:
                     return _container.Instantiate<SettingsMediator>(mas);
+                case LogicAtomWindow.FacebookFriendsPopup:
+                    return _container.Instantiate<PopupDependenciesMediator<FacebookFriendsPopup>>(mas);
+                case LogicAtomWindow.MailPopup:
+                    return _container.Instantiate<PopupDependenciesMediator<MailPopup>>(mas);
                 default:
                     // Any window type without a case here fails at runtime.
                     throw new UnityException("Invalid window type " + windowType);

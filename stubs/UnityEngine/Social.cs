@@ -58,8 +58,10 @@ namespace UnityEngine
         {
         }
 
+        // Nothing is drawn; the request is logged.
         public static void ShowLeaderboardUI()
         {
+            Debug.Log("[Social] ShowLeaderboardUI");
         }
 
         internal static void Reset()

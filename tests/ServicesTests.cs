@@ -1,0 +1,255 @@
+// J32 Facebook, J33 e-mail account, J34 leaderboard, J35 in-app purchase, J36 analytics.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Facebook.Unity;
+using OnePF;
+using PrisaLin;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class ServicesTests
+    {
+        static void Press(object view, string button)
+        {
+            Game.Click(Game.Field<Button>(view, button));
+        }
+
+        /// <summary>The HUD's settings button: the settings popup.</summary>
+        static SettingsDlg Settings()
+        {
+            Game.Click(Game.Find<HUD>().GetElement(HudElements.SettingsButton).GetComponent<Button>());
+            return Game.Find<SettingsDlg>();
+        }
+
+        /// <summary>Settings → Profile (its handlers are the prefab's button calls).</summary>
+        static ProfilePopup Profile()
+        {
+            Press(Settings(), "_profileButton");
+            Game.Run(0.5f);
+            return Game.Find<ProfilePopup>();
+        }
+
+        /// <summary>Profile → Mail: the e-mail dialog, its address and password typed in.</summary>
+        static EmailDlg Mail(string address, string password)
+        {
+            Profile().OnMailButtonClick();
+            Game.Run(2);
+            EmailDlg dlg = Game.Find<EmailDlg>();
+            Game.Field<InputField>(dlg, "emailInput").text = address;
+            Game.Field<InputField>(dlg, "passInput").text = password;
+            return dlg;
+        }
+
+        static string Text(object view, string field)
+        {
+            return Game.Field<Text>(view, field).text;
+        }
+
+        static void TapUntilTheNextStar()
+        {
+            for (int i = 0; i < 200 && Game.Resolve<ICalculateIndexStar>().Calculate() == 0; i++)
+            {
+                Game.Tap(new Vector2(300, 300));
+                Game.Run(0.3f);
+            }
+            Game.Run(5);
+        }
+
+        /// <summary>The store's currency-pack rows (HUD market).</summary>
+        static BoostItemPanel[] Packs()
+        {
+            Game.Click(Game.Field<Button>(Game.Find<HUD>(), "_buttonOpenMarket"));
+            Game.Run(1);
+            return UnityEngine.Object.FindObjectsOfType<BoostItemPanel>()
+                .Where(p => p.transform.parent.name == "itemsParent" && p.button_green.gameObject.activeSelf).ToArray();
+        }
+
+        static double Hard()
+        {
+            return Game.Resolve<IPlayerWallet>().MoneyData.hardCurrency;
+        }
+
+        [Fact]
+        public void J32_SettingsFacebookLogsInWithThePlayersNameAndIdThenLogsOut() => Sandbox.Run(static () =>
+        {
+            Game.Start();
+            Game.SkipTutorial();
+            SettingsDlg settings = Settings();
+            IPlayerData player = Game.Resolve<IPlayerData>();
+
+            Press(settings, "_facebookButton");
+            Game.Run(1);
+            Assert.True(FB.IsLoggedIn);
+            Assert.Equal(Environment.UserName, player.UserName);
+            Assert.NotEmpty(player.FacebookID);
+            Assert.Equal(Localization.GetString("settings_state_on"), Text(settings, "_facebookButtonText"));
+
+            Press(settings, "_facebookButton");
+            Assert.False(FB.IsLoggedIn);
+            Assert.Empty(player.FacebookToken);
+            Assert.Empty(player.FacebookID);
+            Assert.Equal(Localization.GetString("settings_state_off"), Text(settings, "_facebookButtonText"));
+            Assert.Empty(Game.Exceptions);
+        });
+
+        [Fact]
+        public void J32_ProfileFriendsLogsInFirstThenOpensTheFriendsPopupWhichCloses() => Sandbox.Run(static () =>
+        {
+            Game.Start();
+            Game.SkipTutorial();
+            ProfilePopup profile = Profile();
+
+            profile.OnFBFriendsClick();
+            Game.Run(1);
+            Assert.True(FB.IsLoggedIn);
+            Assert.Null(Game.Find<FacebookFriendsPopup>());
+
+            profile.OnFBFriendsClick();
+            Game.Run(2);
+            Assert.Null(Game.Find<ProfilePopup>());
+            FacebookFriendDlg friends = Game.Find<FacebookFriendDlg>();
+            Assert.NotNull(friends);
+
+            friends.OnClose();
+            Game.Run(0.5f);
+            Assert.Null(Game.Find<FacebookFriendsPopup>());
+            Assert.NotNull(Settings());
+            Assert.Empty(Game.Exceptions);
+        });
+
+        [Fact]
+        public void J33_ProfileMailBindsTheAddressToAServerAccount() => Sandbox.Run(static () =>
+        {
+            Game.Start();
+            Game.SkipTutorial();
+            EmailDlg dlg = Mail("pilot@example.com", "secret");
+
+            dlg.OnPassEndClick();
+            Game.Run(0.2f);
+            Assert.Equal(Localization.GetString("maillogin_user_created_success"), Text(dlg, "errorHolder"));
+            Assert.Equal("pilot@example.com", Game.Resolve<IPlayerData>().Mail);
+            Assert.True(Game.Field<Button>(dlg, "logoutButton").interactable);
+            Assert.Empty(Game.Exceptions);
+        });
+
+        [Fact]
+        public void J33_MailRefusesABadAddressLogsOutResetsThePasswordAndCloses() => Sandbox.Run(static () =>
+        {
+            Game.Start();
+            Game.SkipTutorial();
+            IPlayerData player = Game.Resolve<IPlayerData>();
+            EmailDlg dlg = Mail("pilot@", "secret");
+            dlg.OnPassEndClick();
+            Assert.Equal(Localization.GetString("email_format_error"), Text(dlg, "errorHolder"));
+            Assert.False(Game.Field<Button>(dlg, "loginButton").interactable);
+            Assert.Empty(player.Mail);
+
+            Game.Field<InputField>(dlg, "emailInput").text = "pilot@example.com";
+            dlg.OnPassEndClick();
+            dlg.OnLogoutClick();
+            Assert.Empty(player.Mail);
+            Assert.False(Game.Field<Button>(dlg, "logoutButton").interactable);
+
+            dlg.OnPassEndClick();
+            Game.Run(3);
+            dlg.OnForgottClick();
+            Assert.Empty(player.Password);
+            dlg.OnPassEndClick();
+            Assert.Equal(Localization.GetString("maillogin_invalid_auth"), Text(dlg, "errorHolder"));
+
+            dlg.OnCloseClick();
+            Game.Run(0.5f);
+            Assert.Null(Game.Find<MailPopup>());
+            Assert.NotNull(Settings());
+            Assert.Empty(Game.Exceptions);
+        });
+
+        [Fact]
+        public void J34_ASignedInPlayerSendsTheScoreOnAJumpAndSeesTheLeaderboard() => Sandbox.Run(static () =>
+        {
+            Game.Start();
+            Game.SkipTutorial();
+            var shown = new List<string>();
+            Application.logMessageReceived += (text, stack, type) => shown.Add(text);
+            Press(Settings(), "_achievementsButton");
+            Press(Game.Find<AchievementsListPopup>(), "closeButton");
+
+            TapUntilTheNextStar();
+            Assert.Equal(1, Social.ReportedScores["YOUR_LEADERBOARD_ID"]);
+
+            Press(Settings(), "_leaderBoardButton");
+            Assert.Contains("[Social] ShowLeaderboardUI", shown);
+            Assert.Null(Game.Find<SettingsDlg>());
+        });
+
+        [Fact]
+        public void J34_WithoutSignInNoScoreIsSentAndNoLeaderboardShown() => Sandbox.Run(static () =>
+        {
+            Game.Start();
+            Game.SkipTutorial();
+            var shown = new List<string>();
+            Application.logMessageReceived += (text, stack, type) => shown.Add(text);
+
+            TapUntilTheNextStar();
+            Assert.Equal(1, Game.Resolve<ICalculateIndexStar>().Calculate());
+            Assert.Empty(Social.ReportedScores);
+            Press(Settings(), "_leaderBoardButton");
+            Assert.DoesNotContain("[Social] ShowLeaderboardUI", shown);
+        });
+
+        [Fact]
+        public void J35_APaidCurrencyPackReachesTheWallet() => Sandbox.Run(static () =>
+        {
+            OpenIAB.TestBillingSupported = true;
+            Game.Start();
+            Game.SkipTutorial();
+            Game.Run(6);
+            BoostItemPanel pack = Packs()[0];
+            Assert.Equal("$0.99", Game.Field<Text>(pack.currencyPanelGreen, "_text").text);
+
+            Game.Click(pack.button_green);
+            Game.Run(2);
+            Assert.Equal(50, Hard());
+            Assert.Equal("hc_pack_small", AppsFlyer.Receipts.Single()["af_content_type"]);
+            Assert.Empty(Game.Exceptions);
+        });
+
+        [Fact]
+        public void J35_UnpaidBillingRefusesThePurchase() => Sandbox.Run(static () =>
+        {
+            Game.Start();
+            Game.SkipTutorial();
+            BoostItemPanel pack = Packs()[0];
+            Assert.Equal(Localization.GetString("Unknown price"), Game.Field<Text>(pack.currencyPanelGreen, "_text").text);
+
+            Game.Click(pack.button_green);
+            Game.Run(2);
+            Assert.Equal(0, Hard());
+            Assert.Empty(AppsFlyer.Receipts);
+        });
+
+        [Fact]
+        public void J36_TheSessionAndThePlayersStepsReachInfinarioFlurryAndAppsFlyer() => Sandbox.Run(static () =>
+        {
+            Game.Start();
+            Game.SkipTutorial();
+            Infinario.Infinario infinario = Infinario.Infinario.GetInstance();
+            Assert.Equal("Organic", infinario.Updates.Last()["af_status"]);
+            Assert.Equal("android_api_key", Analytics.MonoSingleton<Analytics.Flurry>.Instance.ApiKey);
+
+            Packs();
+            Dictionary<string, object> store = infinario.TrackedEvents.Where(e => (string)e["type"] == "store_opened")
+                .Select(e => (Dictionary<string, object>)e["properties"]).Single();
+            Assert.Equal("Organic", store["af_status"]);
+            Assert.Equal(Game.Resolve<Common.IBuildConfig>().Version, store["app_version"]);
+            Assert.Contains(Analytics.FlurryAndroid.Events, e => e.Key == "store_opened" && e.Value["af_status"] == "Organic");
+
+            EngineLoop.Quit();
+            Assert.Equal(new[] { "session_start", "level_start", "store_opened", "session_end" }, infinario.TrackedEvents.Select(e => (string)e["type"]));
+        });
+    }
+}
