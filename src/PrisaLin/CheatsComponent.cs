@@ -145,7 +145,7 @@ namespace PrisaLin
 			}
 			if (GUILayout.Button("Add 100k ticks", style, GUILayout.MinHeight(ButtonHeight)))
 			{
-				_cheats.Apply(CheatAction.AddTicks, -1000000);
+				_cheats.Apply(CheatAction.AddTicks, 1000000);
 			}
 			if (GUILayout.Button(" reset save", style, GUILayout.MinHeight(ButtonHeight)))
 			{

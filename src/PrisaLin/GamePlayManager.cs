@@ -39,6 +39,7 @@ namespace PrisaLin
 			_commandProcessor.AddCommand(TypeOfCommand.Initialize, _poolManager.Create<InitAnalyticsCommand>());
 			_commandProcessor.AddCommand(TypeOfCommand.Initialize, _poolManager.Create<InitAppsFlyerCommand>());
 			_commandProcessor.AddCommand(TypeOfCommand.Initialize, _poolManager.Create<InitGUICommand>());
+			_commandProcessor.AddCommand(TypeOfCommand.Initialize, _poolManager.Create<InitCheatsPanel>());
 			_commandProcessor.AddCommand(TypeOfCommand.Initialize, _poolManager.Create<LoadingCommand>());
 			_commandProcessor.AddCommand(TypeOfCommand.Initialize, _poolManager.Create<LoadShipCommand>());
 			_commandProcessor.AddCommand(TypeOfCommand.Initialize, _poolManager.Create<FinishLoaderCommand>());
