@@ -452,6 +452,10 @@ namespace UnityEngine
         private static void ReadPrefabPart(GameObject go, JsonElement spec)
         {
             JsonElement list;
+            if (spec.TryGetProperty("active", out list))
+            {
+                go.activeSelfFlag = list.GetBoolean();
+            }
             if (spec.TryGetProperty("components", out list))
             {
                 foreach (JsonElement c in list.EnumerateArray())
@@ -464,7 +468,8 @@ namespace UnityEngine
                 foreach (JsonElement c in list.EnumerateArray())
                 {
                     bool named = c.ValueKind == JsonValueKind.String;
-                    GameObject child = go.CreateChildPlaceholder(named ? c.GetString() : c.GetProperty("name").GetString());
+                    // A part that a field above already named (or filled) is the same part.
+                    GameObject child = go.transform.Find(named ? c.GetString() : c.GetProperty("name").GetString()).gameObject;
                     if (!named)
                     {
                         ReadPrefabPart(child, c);
