@@ -54,10 +54,7 @@ namespace Tests
         /// <summary>The x1/x10/x100 toggle (0, 1, 2), wired to its handler as the prefab wires it.</summary>
         static void Multiplier(BusinessListInvestmentsPopup popup, int index)
         {
-            Toggle toggle = Game.Field<List<Toggle>>(popup, "toggles")[index];
-            UnityEngine.Events.UnityAction<bool>[] handlers = { popup.OnClickButton_x1, popup.OnClickButton_x10, popup.OnClickButton_x100 };
-            toggle.onValueChanged.AddListener(handlers[index]);
-            Press(toggle);
+            Press(Game.Field<List<Toggle>>(popup, "toggles")[index]);
         }
 
         static IProcess Owned(int investment)

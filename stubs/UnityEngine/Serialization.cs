@@ -445,8 +445,8 @@ namespace UnityEngine
 
         private static Object PrefabPart(string path, Type t)
         {
-            GameObject part = prefabRoot.transform.Find(path.Substring(2)).gameObject;
-            return t == typeof(GameObject) ? part : t == typeof(Transform) ? part.transform : part.GetComponent(t);
+            GameObject part = path.Length == 2 ? prefabRoot : prefabRoot.transform.Find(path.Substring(2)).gameObject;
+            return t == typeof(GameObject) || t == typeof(Object) ? part : t == typeof(Transform) ? part.transform : part.GetComponent(t);
         }
 
         private static void ReadPrefabPart(GameObject go, JsonElement spec)
@@ -483,7 +483,9 @@ namespace UnityEngine
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
                 JsonElement v;
-                if (obj.TryGetProperty(f.Name, out v))
+                // An auto-property's field goes by the property's name.
+                string key = f.Name.StartsWith("<") ? f.Name.Substring(1, f.Name.IndexOf('>') - 1) : f.Name;
+                if (obj.TryGetProperty(key, out v))
                 {
                     f.SetValue(target, FromJson(v, f.FieldType));
                 }
