@@ -25,18 +25,23 @@ namespace Tests
             return Game.Find<SettingsDlg>();
         }
 
-        /// <summary>Settings → Profile (its handlers are the prefab's button calls).</summary>
-        static ProfilePopup Profile()
+        /// <summary>Settings → Profile, then one of its buttons.</summary>
+        static void Profile(string button)
         {
             Press(Settings(), "_profileButton");
             Game.Run(0.5f);
-            return Game.Find<ProfilePopup>();
+            ProfileButton(button);
         }
 
-        /// <summary>Profile → Mail: the e-mail dialog, its address and password typed in.</summary>
+        static void ProfileButton(string button)
+        {
+            Game.Click(Game.Find<ProfilePopup>().transform.Find(button).GetComponent<Button>());
+        }
+
+        /// <summary>Profile → Mail: the e-mail dialog (its buttons' calls are its handlers), address and password typed in.</summary>
         static EmailDlg Mail(string address, string password)
         {
-            Profile().OnMailButtonClick();
+            Profile("MailButton");
             Game.Run(2);
             EmailDlg dlg = Game.Find<EmailDlg>();
             Game.Field<InputField>(dlg, "emailInput").text = address;
@@ -74,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J32_SettingsFacebookLogsInWithThePlayersNameAndIdThenLogsOut() => Sandbox.Run(static () =>
+        public void J32_SettingsFacebookLogsInWithThePlayersNameAndIdProfileFacebookLogsOut() => Sandbox.Run(static () =>
         {
             Game.Start();
             Game.SkipTutorial();
@@ -87,12 +92,13 @@ namespace Tests
             Assert.Equal(Environment.UserName, player.UserName);
             Assert.NotEmpty(player.FacebookID);
             Assert.Equal(Localization.GetString("settings_state_on"), Text(settings, "_facebookButtonText"));
+            Press(settings, "_closeButton");
 
-            Press(settings, "_facebookButton");
+            Profile("FacebookButton");
             Assert.False(FB.IsLoggedIn);
             Assert.Empty(player.FacebookToken);
             Assert.Empty(player.FacebookID);
-            Assert.Equal(Localization.GetString("settings_state_off"), Text(settings, "_facebookButtonText"));
+            Assert.Equal(Localization.GetString("profile_add_facebook"), Text(Game.Find<ProfilePopup>(), "facebookBindText"));
             Assert.Empty(Game.Exceptions);
         });
 
@@ -101,14 +107,13 @@ namespace Tests
         {
             Game.Start();
             Game.SkipTutorial();
-            ProfilePopup profile = Profile();
-
-            profile.OnFBFriendsClick();
+            Profile("FriendsButton");
             Game.Run(1);
             Assert.True(FB.IsLoggedIn);
+            Assert.Equal(Game.Resolve<IPlayerData>().UserName, Game.Field<InputField>(Game.Find<ProfilePopup>(), "input").text);
             Assert.Null(Game.Find<FacebookFriendsPopup>());
 
-            profile.OnFBFriendsClick();
+            ProfileButton("FriendsButton");
             Game.Run(2);
             Assert.Null(Game.Find<ProfilePopup>());
             FacebookFriendDlg friends = Game.Find<FacebookFriendDlg>();
