@@ -19,7 +19,7 @@ namespace Host
             Child(canvas, "AdButton", typeof(AdButtonHolder));
 
             Root("OpenIABEventManager", typeof(OpenIABEventManager));
-            Root("ShipHolder", typeof(ShipHolder));
+            Child(Root("Ship"), "ShipHolder", typeof(ShipHolder));
             Root("DebrisController", typeof(DebrisController));
             Root("Main Camera", typeof(Camera), typeof(ShipCameraComponent)).tag = "MainCamera";
             Root("RoomsCamera", typeof(Camera), typeof(RoomsCamera));

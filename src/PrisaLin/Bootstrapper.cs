@@ -202,6 +202,7 @@ namespace PrisaLin
             _container.Resolve<IUIElementClickHandler>();
             _container.Resolve<ISaveManager>();        
             _container.Resolve<IShipCameraController>();
+            _container.Resolve<IResetProgress>();
             var pOwner = _container.Resolve<IProcessOwner>();
             // These services receive dependencies through SetDependencies after resolving, so this
             // must happen before they are used.

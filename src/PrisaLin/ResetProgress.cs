@@ -63,6 +63,9 @@ namespace PrisaLin
 			// then force-saved at the end.
 			_saveManager.Pause();
 
+			// The prestige reward is computed first, from the stars, ship level and improvements
+			// that ResetProgress and _processOwner.Reset clear.
+			var revenue = _processOwner.GetRevenuForResetProgress(_playerData, _configs.ResetGame);
 			_playerData.ResetProgress();
 			// Crew, wallet and achievements are written into player data after ResetProgress;
 			// reordering these steps changes what survives the reset.
@@ -77,9 +80,6 @@ namespace PrisaLin
 
 			var timerKey = new TimerKey(TimerType.BossBattle, 0);
 			
-			// The prestige reward is computed before _processOwner.Reset, since that call clears
-			// the mission state the reward reads.
-			var revenue = _processOwner.GetRevenuForResetProgress(_playerData, _configs.ResetGame);
 			_processOwner.Reset();
 			
 			// The reward is added after the wallet Reset; adding it earlier would wipe it.

@@ -150,9 +150,9 @@ namespace PrisaLin {
         });
       }, (success) => {
         _playerData.PassedDistance = 0;
-        // Indices run from 0 to AmmountStarsInClaster inclusive. With 5 stars, index 4 becomes 5,
-        // and index 5 wraps to 0 in the next cluster.
-        if (_playerData.CurrentIndexInStarSystem + 1 > _configs.AmmountStarsInClaster) {
+        // Indices run from 0 to AmmountStarsInClaster - 1, as CalculateIndexStar counts them.
+        // With 5 stars, index 4 wraps to 0 in the next cluster.
+        if (_playerData.CurrentIndexInStarSystem + 1 >= _configs.AmmountStarsInClaster) {
           _playerData.CurrentIndexInStarSystem = 0;
           _playerData.CurrentClasterIndex++;
           _playerEventsListener.SetPlayerEvent(TypeOfPlayerEvent.pass_claster, 1);
@@ -278,7 +278,7 @@ namespace PrisaLin {
         _starSystemData = _configs.StarSystems[currentIndex];
       }
       else {
-        currentIndex = _calculateIndexStar.Calculate();
+        currentIndex = _configs.StarSystems.Count - 1;
         _starSystemData = _configs.StarSystems[currentIndex];
         OnTravellingToEndStar();
       }
