@@ -134,12 +134,14 @@ namespace Tests
             Assert.Equal(1, Game.Resolve<IStatisticsManager>().GetValue(TypeOfEvent.bosses_beaten));
             Assert.Null(Game.Find<BossBattleView>());
             Assert.Equal(3, Star());
+            Assert.Empty(Game.Exceptions);
         });
 
         [Fact]
         public void J11_ALostFightShowsTheFailAndTheCallBossButtonStartsItAgain() => Sandbox.Run(static () =>
         {
             Play();
+            Assert.False(HudButton(HudElements.CallBoss).gameObject.activeSelf);
             TapUntil(() => Star() == 2);
             for (int i = 0; i < 500 && !Bubble(); i++)
             {
@@ -185,6 +187,7 @@ namespace Tests
             Game.Run(1);
             Assert.Null(Game.Find<SpaceMap>());
             Assert.NotNull(Game.Find<HUD>());
+            Assert.Empty(Game.Exceptions);
         });
 
         static BusinessTeamListPopup OpenTeam()
@@ -220,6 +223,7 @@ namespace Tests
             Assert.Equal(0, Star());
             Assert.Equal(2 * 6 + 1, Money(m => m.prestigeCurrency));
             Assert.Equal(2, Game.Resolve<IStatisticsManager>().GetValue(TypeOfEvent.bosses_beaten));
+            Assert.Empty(Game.Exceptions);
 
             Game.Click(Game.Field<Button>(OpenTeam(), "_resetButton"));
             Assert.Equal(1, Game.Resolve<IPlayerData>().RestartNumber);
