@@ -189,6 +189,7 @@ namespace Tests
             Press(Settings(), "_leaderBoardButton");
             Assert.Contains("[Social] ShowLeaderboardUI", shown);
             Assert.Null(Game.Find<SettingsDlg>());
+            Assert.Empty(Game.Exceptions);
         });
 
         [Fact]
