@@ -13,6 +13,8 @@ public interface ICrewVisual
 
     void Show();
 
+    void Hide();
+
     void ShowForward();
 
     void ShowBackward();

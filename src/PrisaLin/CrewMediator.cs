@@ -86,7 +86,7 @@ namespace PrisaLin
 
         public void Hide()
         {
-            _crewVisual.Show();
+            _crewVisual.Hide();
         }
 
         public void UpdateUpgrade(int improvement)
@@ -105,6 +105,7 @@ namespace PrisaLin
               assetGO.transform.parent = parent;
             assetGO.transform.localScale = Vector3.one;
             Vector3 pos = _map.GetVisualPosition(spawnIndex);
+            PositionIndex = spawnIndex;
             pos.z = OFFSET;
             assetGO.transform.localPosition = pos;
             

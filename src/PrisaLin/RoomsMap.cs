@@ -93,6 +93,14 @@ namespace PrisaLin
 
                 foreach (RoomElementData element in newData.roomElements)
                 {
+					// Element positions are in 40-unit steps and the placeholder takes its
+					// absolute value: placeholder (-10,0) with element (80,120) gives row 13,
+					// column 2.
+					int row = Mathf.Abs((int)pos.x) + (int)element.position.y / 40;
+					int column = Mathf.Abs((int)pos.y) + (int)element.position.x / 40;
+					// The element's map cell, indexed as the map's SetPassability(row, column) does.
+					element.Index = row + column * MAP_WIDTH;
+
 					if((element.propertiesFlags & GridObjectPropertyExt.CrewMember) != 0)
 					{
 						_spawnPoints[roomData.type].Add(element.Index);
@@ -103,11 +111,6 @@ namespace PrisaLin
 						_workTargets[roomData.type].Add(element.Index);
 					}
 					
-					// Element positions are in 40-unit steps and the placeholder takes its
-					// absolute value: placeholder (-10,0) with element (80,120) gives row 13,
-					// column 2.
-					int row = Mathf.Abs((int)pos.x) + (int)element.position.y / 40;
-					int column = Mathf.Abs((int)pos.y) + (int)element.position.x / 40;
 					TypeOfTile type = TypeOfTile.empty;
 					// Every element's cell is set to empty, whatever its flags.
 					_map.SetPassability(row, column, type);

@@ -502,7 +502,7 @@ namespace PrisaLin
             _playerData.SetShipStatus(_shipInfoCurr.name, ItemState.Current);
             // The saved index follows _indexShip, which is what Initialize opens on next time.
             _playerData.CurrentShip = _indexShip;
-            _upgradesOwner.SelectShip(_shipInfoCurr.name);
+            _upgradesOwner.SelectShip(_shipInfoCurr.model);
             InitShipsByIndex(_indexShip);
         }
 
