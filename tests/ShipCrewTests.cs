@@ -23,6 +23,8 @@ namespace Tests
 
         static CrewItemPanel Row(int i) => (CrewItemPanel)Game.Field<List<MonoBehaviour>>(Game.Find<BusinessTeamListPopup>(), "_items")[i];
 
+        static string Price(CrewItemPanel row, string panel) => Game.Field<Text>(Game.Field<CurrencyPanel>(row, panel), "_text").text;
+
         static MoneyData Wallet => Game.Resolve<IPlayerWallet>().MoneyData;
 
         static void Drag(Vector2 from, Vector2 to)
@@ -55,6 +57,9 @@ namespace Tests
             Game.Resolve<IPlayerWallet>().Add(new MoneyData { prestigeCurrency = 3, hardCurrency = 4 });
             Press("_openTeam");
 
+            Assert.Equal("2", Price(Row(3), "currencyPanel"));
+            Assert.Equal("1", Price(Row(1), "currencyPanel"));
+            Assert.Equal("4", Price(Row(0), "skipPrice"));
             Game.Click(Btn(Row(3), "button"));   // hire the Scientist: 2 prestige
             Assert.NotNull(crew.FindMember("Scientist"));
             Assert.Equal(1, Wallet.prestigeCurrency);
@@ -94,7 +99,7 @@ namespace Tests
             Game.Click(Btn(Row(2), "button"));            // improve the Mechanic: 1 prestige
             Game.Click(Btn(Row(2), "button"));            // next level: 3^2 / 4 = 2.25 prestige
             Assert.Equal(1, crew.FindMember("Mechanic").Improvement);
-            Assert.Equal(2.25, crew.FindMember("Mechanic").GetImprovePrice());
+            Assert.Equal("2", Price(Row(2), "currencyPanel"));
             Assert.Equal(3, Wallet.hardCurrency);
             Assert.Equal(0, Wallet.prestigeCurrency);
         });
