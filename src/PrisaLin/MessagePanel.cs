@@ -59,6 +59,7 @@ namespace PrisaLin
             }
 
 			this.isPossibleShow = false;
+			this._label.text = Localization.GetString(message);
 
             // Moves in world space to the target's world position over SHOW_SPEED seconds.
             Hashtable args = iTween.Hash(

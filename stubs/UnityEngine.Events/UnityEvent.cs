@@ -18,6 +18,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent(new object[0]);
             foreach (Delegate call in GetCalls())
             {
                 ((UnityAction)call)();
@@ -41,6 +42,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(new object[] { arg0 });
             foreach (Delegate call in GetCalls())
             {
                 ((UnityAction<T0>)call)(arg0);

@@ -12,8 +12,14 @@ namespace UnityEngine.UI
         {
         }
 
-        [field: SerializeField]
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        [SerializeField]
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
 
         // A click or submit invokes onClick only while the button is active and interactable.
         private void Press()

@@ -445,20 +445,14 @@ namespace UnityEngine
 
         private static Object PrefabPart(string path, Type t)
         {
-            GameObject part = prefabRoot.transform.Find(path.Substring(2)).gameObject;
-            return t == typeof(GameObject) ? part : t == typeof(Transform) ? part.transform : part.GetComponent(t);
+            GameObject part = path == "./" ? prefabRoot : prefabRoot.transform.Find(path.Substring(2)).gameObject;
+            return t == typeof(GameObject) || t == typeof(Object) ? part : t == typeof(Transform) ? part.transform : part.GetComponent(t);
         }
 
+        // The children come first, so a component's "./path" finds the child the spec describes.
         private static void ReadPrefabPart(GameObject go, JsonElement spec)
         {
             JsonElement list;
-            if (spec.TryGetProperty("components", out list))
-            {
-                foreach (JsonElement c in list.EnumerateArray())
-                {
-                    ReadFields(go.GetComponent(FindType(c.GetProperty("class").GetString())), c);
-                }
-            }
             if (spec.TryGetProperty("children", out list))
             {
                 foreach (JsonElement c in list.EnumerateArray())
@@ -469,6 +463,13 @@ namespace UnityEngine
                     {
                         ReadPrefabPart(child, c);
                     }
+                }
+            }
+            if (spec.TryGetProperty("components", out list))
+            {
+                foreach (JsonElement c in list.EnumerateArray())
+                {
+                    ReadFields(go.GetComponent(FindType(c.GetProperty("class").GetString())), c);
                 }
             }
         }
