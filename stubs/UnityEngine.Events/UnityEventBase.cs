@@ -1,9 +1,7 @@
 // Stand-in for UnityEngine.Events.UnityEventBase: the listener list shared by all UnityEvents
-// (headless engine stand-in; see README), and the persistent calls the inspector wires.
+// (headless engine stand-in; see README).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
@@ -12,10 +10,17 @@ namespace UnityEngine.Events
     {
         private readonly List<Delegate> m_Calls = new List<Delegate>();
 
-        // The calls wired in the inspector (a prefab spec's "m_PersistentCalls"); they are not
-        // runtime listeners, so RemoveAllListeners keeps them, as in Unity.
+        // The calls wired in the editor (a prefab's data); they run before the listeners added in code.
         [SerializeField]
-        private PersistentCallGroup m_PersistentCalls = new PersistentCallGroup();
+        private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        protected void InvokePersistentCalls(params object[] args)
+        {
+            foreach (PersistentCall call in m_PersistentCalls)
+            {
+                call.Invoke(args);
+            }
+        }
 
         protected void AddCall(Delegate call)
         {
@@ -34,54 +39,37 @@ namespace UnityEngine.Events
             return m_Calls.ToArray();
         }
 
-        // The persistent calls run before the runtime listeners, as in Unity. A target given as a
-        // GameObject is searched for a component with a public method of that name, taking no
-        // argument or the event's one argument.
-        protected void InvokePersistent(object[] args)
-        {
-            foreach (PersistentCall call in m_PersistentCalls.m_Calls)
-            {
-                Component[] targets = call.m_Target is GameObject go ? go.components.ToArray()
-                    : call.m_Target is Component c ? new[] { c } : new Component[0];
-                foreach (Component target in targets)
-                {
-                    MethodInfo m = target.GetType().GetMethod(call.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null)
-                        ?? (args.Length == 1 && args[0] != null ? target.GetType().GetMethod(call.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, new[] { args[0].GetType() }, null) : null);
-                    if (m != null)
-                    {
-                        try
-                        {
-                            m.Invoke(target, m.GetParameters().Length == 0 ? null : args);
-                        }
-                        catch (TargetInvocationException e)
-                        {
-                            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                        }
-                        break;
-                    }
-                }
-            }
-        }
-
         public void RemoveAllListeners()
         {
             m_Calls.Clear();
         }
     }
 
+    // A public method, by name, of the target component (or of the components of a target GameObject).
     [Serializable]
-    internal class PersistentCallGroup
+    public class PersistentCall
     {
         [SerializeField]
-        internal List<PersistentCall> m_Calls = new List<PersistentCall>();
-    }
+        private Object m_Target;
+        [SerializeField]
+        private string m_MethodName;
 
-    [Serializable]
-    internal class PersistentCall
-    {
-        [SerializeField]
-        internal Object m_Target;
-        [SerializeField]
-        internal string m_MethodName = string.Empty;
+        internal void Invoke(object[] args)
+        {
+            GameObject go = m_Target as GameObject;
+            object[] targets = go != null ? (object[])go.GetComponentsInChildren<Component>(true) : new object[] { m_Target };
+            foreach (object target in targets)
+            {
+                foreach (System.Reflection.MethodInfo m in target.GetType().GetMethods())
+                {
+                    int count = m.GetParameters().Length;
+                    if (m.Name == m_MethodName && (count == args.Length || count == 0))
+                    {
+                        m.Invoke(target, count == 0 ? null : args);
+                        return;
+                    }
+                }
+            }
+        }
     }
 }

@@ -12,14 +12,8 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField]
-        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
+        [field: SerializeField]
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
         // A click or submit invokes onClick only while the button is active and interactable.
         private void Press()

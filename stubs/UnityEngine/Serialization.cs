@@ -445,31 +445,35 @@ namespace UnityEngine
 
         private static Object PrefabPart(string path, Type t)
         {
-            GameObject part = path == "./" ? prefabRoot : prefabRoot.transform.Find(path.Substring(2)).gameObject;
+            GameObject part = path.Length == 2 ? prefabRoot : prefabRoot.transform.Find(path.Substring(2)).gameObject;
             return t == typeof(GameObject) || t == typeof(Object) ? part : t == typeof(Transform) ? part.transform : part.GetComponent(t);
         }
 
-        // The children come first, so a component's "./path" finds the child the spec describes.
         private static void ReadPrefabPart(GameObject go, JsonElement spec)
         {
             JsonElement list;
-            if (spec.TryGetProperty("children", out list))
+            if (spec.TryGetProperty("active", out list))
             {
-                foreach (JsonElement c in list.EnumerateArray())
-                {
-                    bool named = c.ValueKind == JsonValueKind.String;
-                    GameObject child = go.CreateChildPlaceholder(named ? c.GetString() : c.GetProperty("name").GetString());
-                    if (!named)
-                    {
-                        ReadPrefabPart(child, c);
-                    }
-                }
+                go.activeSelfFlag = list.GetBoolean();
             }
             if (spec.TryGetProperty("components", out list))
             {
                 foreach (JsonElement c in list.EnumerateArray())
                 {
                     ReadFields(go.GetComponent(FindType(c.GetProperty("class").GetString())), c);
+                }
+            }
+            if (spec.TryGetProperty("children", out list))
+            {
+                foreach (JsonElement c in list.EnumerateArray())
+                {
+                    bool named = c.ValueKind == JsonValueKind.String;
+                    // A part that a field above already named (or filled) is the same part.
+                    GameObject child = go.transform.Find(named ? c.GetString() : c.GetProperty("name").GetString()).gameObject;
+                    if (!named)
+                    {
+                        ReadPrefabPart(child, c);
+                    }
                 }
             }
         }
@@ -479,7 +483,9 @@ namespace UnityEngine
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
                 JsonElement v;
-                if (obj.TryGetProperty(f.Name, out v))
+                // An auto-property's field goes by the property's name.
+                string key = f.Name.StartsWith("<") ? f.Name.Substring(1, f.Name.IndexOf('>') - 1) : f.Name;
+                if (obj.TryGetProperty(key, out v))
                 {
                     f.SetValue(target, FromJson(v, f.FieldType));
                 }
