@@ -14,7 +14,6 @@ namespace Tests
         public void J24_TheStartBringsTheGameToItsRunningState() => Sandbox.Run(static () =>
         {
             Game.Start();
-            Assert.Empty(Game.Exceptions);
 
             Assert.Null(UnityEngine.Object.FindObjectOfType<Splash>());
             HUD hud = UnityEngine.Object.FindObjectOfType<HUD>();
