@@ -20,7 +20,8 @@ namespace Host
 
             Root("OpenIABEventManager", typeof(OpenIABEventManager));
             Root("ShipHolder", typeof(ShipHolder));
-            Root("DebrisController", typeof(DebrisController));
+            // The debris' loot object is found by a ray cast (LootManager), so it carries a collider.
+            Root("DebrisController", typeof(DebrisController)).transform.Find("_lootObj/Collider").gameObject.AddComponent<BoxCollider>();
             Root("Main Camera", typeof(Camera), typeof(ShipCameraComponent)).tag = "MainCamera";
             Root("RoomsCamera", typeof(Camera), typeof(RoomsCamera));
             Root("UI_Camera", typeof(Camera)).tag = "UICamera";

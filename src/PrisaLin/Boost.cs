@@ -17,8 +17,8 @@ namespace PrisaLin
 
         public override void OnStart()
         {
-            // InstantPc is not in this list, although ProcessOwner routes it as instant money.
             if (IsType(ValueType.InstantIc) ||
+                IsType(ValueType.InstantPc) ||
                 IsType(ValueType.InstantSc) ||
                 IsType(ValueType.TutorialInstantSc) ||
                 IsType(ValueType.InstantHc) ||

@@ -452,13 +452,7 @@ namespace UnityEngine
         private static void ReadPrefabPart(GameObject go, JsonElement spec)
         {
             JsonElement list;
-            if (spec.TryGetProperty("components", out list))
-            {
-                foreach (JsonElement c in list.EnumerateArray())
-                {
-                    ReadFields(go.GetComponent(FindType(c.GetProperty("class").GetString())), c);
-                }
-            }
+            // Children first, so that a field's "./path" finds the part that the spec made.
             if (spec.TryGetProperty("children", out list))
             {
                 foreach (JsonElement c in list.EnumerateArray())
@@ -469,6 +463,13 @@ namespace UnityEngine
                     {
                         ReadPrefabPart(child, c);
                     }
+                }
+            }
+            if (spec.TryGetProperty("components", out list))
+            {
+                foreach (JsonElement c in list.EnumerateArray())
+                {
+                    ReadFields(go.GetComponent(FindType(c.GetProperty("class").GetString())), c);
                 }
             }
         }
