@@ -62,15 +62,6 @@ namespace Tests
             Assert.False(loot.gameObject.activeInHierarchy);
         }
 
-        static void RedAlertChoice(int button)
-        {
-            Game.Run(Data.FirstRedAlertInterval + 1);
-            Game.Click(Named(Game.Find<RedAlertHandler>(), "_button"));
-            Game.Run(2);
-            Game.Click(Game.Find<ChoicePopup>().buttons[button]);
-            Game.Run(2);
-        }
-
         static void BuyBoost(string name)
         {
             BoostItemPanel row = Object.FindObjectsOfType<BoostItemPanel>()
@@ -106,6 +97,7 @@ namespace Tests
 
             Assert.True(Active(player.VipRewardBoost.name));
             Assert.Equal(1, player.CurrentTask);
+            Assert.False(Game.Field<Transform>(banner, "_taskGroup").gameObject.activeSelf);
             Assert.Empty(Game.Exceptions);
         });
 
@@ -207,7 +199,8 @@ namespace Tests
             Begin();
             Only(Data.LootRewards, "boost_click_x2");
             ReachSecondStar();
-            Game.Run(Data.FirstVipAppearInterval + 1);
+            Game.Run(Data.FirstVipAppearInterval + 2);
+            Assert.True(Game.Field<bool>(Game.Resolve<ILootManager>(), "_isActiveLoot"));
             Assert.False(Game.Field<LootObject>(Game.Find<DebrisController>(), "_lootObj").gameObject.activeSelf);
 
             TapDebris();
@@ -285,6 +278,9 @@ namespace Tests
         {
             Begin();
             Only(Data.RewardsAd, "boost_income_x2");
+            int shown = 0;
+            Object.FindObjectOfType<AdHandler>().AdEventAction += (type, e) =>
+                shown += type == AdHandler.AdType.Interstitial && e == AdHandler.AdEventType.Showed ? 1 : 0;
             GameObject adButton = Game.Find<HUD>().GetElement(HudElements.AdMsgButton);
             Assert.False(adButton.activeSelf);
             Game.Run(Data.MaxTimeShowAd + 1);
@@ -294,6 +290,7 @@ namespace Tests
             Assert.False(adButton.activeSelf);
             Game.Click(Named(Game.Find<AdvertisementsPopupSingle>(), "_buttonShowDouble"));
             Game.Run(2);
+            Assert.Equal(1, shown);
             Game.Click(Named(Game.Find<ConfirmPopupDouble>(), "button"));
             BoostData boost = Game.Resolve<IBoostsOwner>().GetBoosts().First(b => b.name == "boost_income_x2");
             BoostData offered = Data.RewardsAd.First(b => b.name == "boost_income_x2");
@@ -312,11 +309,15 @@ namespace Tests
             Game.Click(Named(Game.Find<AdvertisementsPopupSingle>(), "_buttonCancel"));
             Game.Run(2);
             Assert.Null(Game.Find<ConfirmPopupDouble>());
-            Assert.Single(Game.Resolve<IBoostsOwner>().GetBoosts());
+            Assert.DoesNotContain(Game.Resolve<IBoostsOwner>().GetBoosts(), b => Data.RewardsAd.Any(r => r.name == b.name));
 
             Common.redAlertSuccessChance = 1f;
             Only(Data.RedAlertBoosts, "boost_intel");
-            RedAlertChoice(0);
+            Game.Run(Data.FirstRedAlertInterval + 1);
+            Game.Click(Named(Game.Find<RedAlertHandler>(), "_button"));
+            Game.Run(2);
+            Game.Click(Game.Find<ChoicePopup>().buttons[0]);
+            Game.Run(2);
             Game.Click(Game.Find<ConfirmPopupSingle>().buttonYes);
             Game.Run(2);
             Game.Click(Named(Game.Find<ConfirmPopupDouble>(), "button"));
@@ -364,8 +365,7 @@ namespace Tests
                 Game.Start();
                 Assert.True(Game.Resolve<IProcessOwner>().IsActiveBoostAdvertisement);
                 Assert.False(Game.Field<Button>(Game.Find<AdButtonHolder>(), "_button").interactable);
-                Game.Run(Configs.Instance.BoostAdsPanel.Duration + 1);
-                Game.Run(Configs.Instance.SaveUserInterval + 1);
+                Game.Run(Configs.Instance.BoostAdsPanel.Duration + Configs.Instance.SaveUserInterval + 5);
             });
             Sandbox.Run(static () =>
             {
