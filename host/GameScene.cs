@@ -19,7 +19,7 @@ namespace Host
             Child(canvas, "AdButton", typeof(AdButtonHolder));
 
             Root("OpenIABEventManager", typeof(OpenIABEventManager));
-            Root("ShipHolder", typeof(ShipHolder));
+            Child(Root("Ship"), "ShipHolder", typeof(ShipHolder));
             // The debris' loot object is found by a ray cast (LootManager), so it carries a collider.
             Root("DebrisController", typeof(DebrisController)).transform.Find("_lootObj/Collider").gameObject.AddComponent<BoxCollider>();
             Root("Main Camera", typeof(Camera), typeof(ShipCameraComponent)).tag = "MainCamera";
