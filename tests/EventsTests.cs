@@ -13,7 +13,6 @@ namespace Tests
         static void Begin()
         {
             Game.Start();
-            Game.Click(Game.Field<Button>(Game.Find<TutorialHint>(), "_messageButton"));
             Game.SkipTutorial();
         }
 

@@ -57,9 +57,14 @@ namespace Tests
             EngineLoop.RunFrame(0.1f);
         }
 
-        /// <summary>Ends the tutorial, as a player who has been through it.</summary>
+        /// <summary>Ends the tutorial, as a player who has been through it: its open message closed, then the rest.</summary>
         public static void SkipTutorial()
         {
+            TutorialHint message = Find<TutorialHint>();
+            if (message != null)
+            {
+                Click(Field<Button>(message, "_messageButton"));
+            }
             Resolve<ITutorial>().Stop(true);
         }
 

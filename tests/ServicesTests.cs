@@ -255,7 +255,7 @@ namespace Tests
             Assert.Contains(Analytics.FlurryAndroid.Events, e => e.Key == "store_opened" && e.Value["af_status"] == "Organic");
 
             EngineLoop.Quit();
-            Assert.Equal(new[] { "session_start", "level_start", "store_opened", "session_end" }, infinario.TrackedEvents.Select(e => (string)e["type"]));
+            Assert.Equal(new[] { "session_start", "level_start", "tutorial", "store_opened", "session_end" }, infinario.TrackedEvents.Select(e => (string)e["type"]));
         });
     }
 }

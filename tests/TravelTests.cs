@@ -14,7 +14,6 @@ namespace Tests
         static void Play()
         {
             Game.Start();
-            CloseBubble("_messageButton");
             Game.SkipTutorial();
         }
 
