@@ -65,7 +65,6 @@ public class AdHandler : SingletonMonoBehaviour<AdHandler>
     private bool _bannerVisible;
     private HorizontalAlignment _alignH;
     private VerticalAlignment _alignV;
-    private Rotation? _rotation;
     private int _posX, _posY, _width, _height;
     private float _scale, _scaleMin, _scaleMax;
 
@@ -156,7 +155,6 @@ public class AdHandler : SingletonMonoBehaviour<AdHandler>
     {
         _alignH = HorizontalAlignment.CENTER;
         _alignV = VerticalAlignment.BOTTOM;
-        _rotation = null;
         _posX = 0;
         _posY = 0;
         _width = 320;
@@ -168,7 +166,6 @@ public class AdHandler : SingletonMonoBehaviour<AdHandler>
 
     public void RotateBanner(Rotation rotation)
     {
-        _rotation = rotation;
         Log("RotateBanner " + rotation);
     }
 

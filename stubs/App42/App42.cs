@@ -64,13 +64,8 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
     public class ServiceAPI
     {
-        private readonly string _apiKey;
-        private readonly string _secretKey;
-
         public ServiceAPI(string apiKey, string secretKey)
         {
-            _apiKey = apiKey;
-            _secretKey = secretKey;
         }
 
         public StorageService BuildStorageService()
@@ -86,14 +81,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
         public UploadService BuildUploadService()
         {
             return new UploadService();
-        }
-
-        // Stand-in-only: forgets every stored document, user and file.
-        public static void ResetStore()
-        {
-            StorageService.Collections.Clear();
-            UserService.Users.Clear();
-            UploadService.Files.Clear();
         }
     }
 

@@ -16,13 +16,11 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
     {
         public readonly string key;
         public readonly string value;
-        public readonly Operator op;
 
         public Query(string key, string value, Operator op)
         {
             this.key = key;
             this.value = value;
-            this.op = op;
         }
 
         // True when the document's value under key equals the query value (its text for a non-string value).

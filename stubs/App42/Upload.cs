@@ -30,12 +30,6 @@ namespace com.shephertz.app42.paas.sdk.csharp.upload
     {
         internal static readonly Dictionary<string, string> Files = new Dictionary<string, string>();
 
-        // Stand-in-only: stores a file under name, served from url (e.g. a file:// URL).
-        public static void AddFile(string name, string url)
-        {
-            Files[name] = url;
-        }
-
         public void GetFileByName(string name, App42CallBack callback)
         {
             string url;

@@ -17,11 +17,6 @@ namespace com.shephertz.app42.paas.sdk.csharp.user
             return userName;
         }
 
-        public string GetEmail()
-        {
-            return email;
-        }
-
         protected override void Fill(JsonObject response)
         {
             response["users"] = new JsonObject { ["user"] = new JsonObject { ["userName"] = userName, ["email"] = email } };

@@ -12,13 +12,9 @@ public static class AppsFlyer
     private static string _validateSuccessMethod;
 
     public static string DevKey { get; private set; }
-    public static string AppID { get; private set; }
-    public static string CustomerUserID { get; private set; }
     public static bool IsDebug { get; private set; }
 
-    // Every rich event as (name, values), and every receipt as its values plus purchase_data, signature, price, currency.
-    public static readonly List<KeyValuePair<string, Dictionary<string, string>>> Events =
-        new List<KeyValuePair<string, Dictionary<string, string>>>();
+    // Every receipt as its values plus purchase_data, signature, price, currency.
     public static readonly List<Dictionary<string, string>> Receipts = new List<Dictionary<string, string>>();
 
     public static void init(string devKey)
@@ -28,12 +24,10 @@ public static class AppsFlyer
 
     public static void setAppID(string appID)
     {
-        AppID = appID;
     }
 
     public static void setCustomerUserID(string customerUserID)
     {
-        CustomerUserID = customerUserID;
     }
 
     public static void setIsDebug(bool isDebug)
@@ -71,7 +65,6 @@ public static class AppsFlyer
 
     public static void trackRichEvent(string eventName, Dictionary<string, string> eventValues)
     {
-        Events.Add(new KeyValuePair<string, Dictionary<string, string>>(eventName, eventValues));
         if (IsDebug)
         {
             Debug.Log("[AppsFlyer] trackRichEvent " + eventName);

@@ -10,11 +10,6 @@ namespace Analytics
     public class Flurry : MonoBehaviour
     {
         public string ApiKey { get; private set; }
-        public string UserId { get; private set; }
-
-        // Every logged event as (name, parameters), in order.
-        public readonly List<KeyValuePair<string, Dictionary<string, string>>> Events =
-            new List<KeyValuePair<string, Dictionary<string, string>>>();
 
         // The session uses the key of the platform it runs on: Android here.
         public void StartSession(string iOSApiKey, string androidApiKey)
@@ -25,13 +20,11 @@ namespace Analytics
 
         public void LogUserID(string userId)
         {
-            UserId = userId;
             Debug.Log("[Flurry] LogUserID " + userId);
         }
 
         public void LogEvent(string eventName, Dictionary<string, string> parameters)
         {
-            Events.Add(new KeyValuePair<string, Dictionary<string, string>>(eventName, parameters));
             Debug.Log("[Flurry] LogEvent " + eventName);
         }
     }

@@ -10,16 +10,11 @@ namespace GooglePlayGames
     {
         private static PlayGamesPlatform _instance;
 
-        private PlayGamesClientConfiguration _configuration;
-
         public static bool DebugLogEnabled { get; set; }
-
-        // Stand-in-only: true once Activate has run.
-        public static bool Activated { get; private set; }
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            _instance = new PlayGamesPlatform { _configuration = configuration };
+            _instance = new PlayGamesPlatform();
         }
 
         public static PlayGamesPlatform Activate()
@@ -28,7 +23,6 @@ namespace GooglePlayGames
             {
                 InitializeInstance(new PlayGamesClientConfiguration.Builder().Build());
             }
-            Activated = true;
             if (DebugLogEnabled)
             {
                 Debug.Log("[PlayGames] Activated");

@@ -12,10 +12,7 @@ namespace Infinario
 
         private DateTime _sessionStart;
 
-        public string ProjectToken { get; private set; }
         public string AppVersion { get; private set; }
-        public string CustomerId { get; private set; }
-        public bool Paused { get; private set; }
 
         // Every tracked event as {type, properties, timestamp}, and every customer update's properties.
         public readonly List<Dictionary<string, object>> TrackedEvents = new List<Dictionary<string, object>>();
@@ -32,14 +29,12 @@ namespace Infinario
 
         public void Initialize(string projectToken, string appVersion)
         {
-            ProjectToken = projectToken;
             AppVersion = appVersion;
             Debug.Log("[Infinario] Initialize " + appVersion);
         }
 
         public void Identify(string customerId)
         {
-            CustomerId = customerId;
             Debug.Log("[Infinario] Identify " + customerId);
         }
 
@@ -74,7 +69,6 @@ namespace Infinario
 
         public void SessionStatus(bool paused)
         {
-            Paused = paused;
             Debug.Log("[Infinario] SessionStatus paused=" + paused);
         }
     }

@@ -15,14 +15,8 @@ public static class LocalNotification
     // Stand-in-only: a scheduled notification.
     public class Notification
     {
-        public int Id;
         public DateTime FireTimeUtc;
-        public string Title;
         public string Message;
-        public Color32 BgColor;
-        public bool Sound, Vibrate, Lights;
-        public string BigIcon;
-        public NotificationExecuteMode ExecuteMode;
     }
 
     // Stand-in-only: the scheduled notifications by id; scheduling an id again replaces it.
@@ -34,16 +28,8 @@ public static class LocalNotification
     {
         Scheduled[id] = new Notification
         {
-            Id = id,
             FireTimeUtc = DateTime.UtcNow.AddSeconds(delay),
-            Title = title,
-            Message = message,
-            BgColor = bgColor,
-            Sound = sound,
-            Vibrate = vibrate,
-            Lights = lights,
-            BigIcon = bigIcon,
-            ExecuteMode = executeMode
+            Message = message
         };
     }
 

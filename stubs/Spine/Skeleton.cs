@@ -26,23 +26,12 @@ namespace Spine
     public class Skin
     {
         public string name;
-
-        public Skin(string name)
-        {
-            this.name = name;
-        }
     }
 
     // Setup pose of a bone.
     public class BoneData
     {
-        public string name;
         public float x, y, rotation, scaleX = 1, scaleY = 1;
-
-        public BoneData(string name)
-        {
-            this.name = name;
-        }
     }
 
     // Current pose of a bone; it starts at the setup pose.
@@ -66,7 +55,6 @@ namespace Spine
     {
         public SkeletonData data;
         public ExposedList<Bone> bones;
-        public Skin skin;
         public float time;
 
         public Skeleton(SkeletonData data)

@@ -1,5 +1,5 @@
 // Stand-in for Spine.Unity's SkeletonAnimation component and inspector attributes (headless Spine
-// stand-in; see README): keeps the skeleton, its skin and the current animation name; draws nothing.
+// stand-in; see README): keeps the skeleton and the current animation name; draws nothing.
 using System;
 using UnityEngine;
 
@@ -47,7 +47,7 @@ namespace Spine.Unity
             Reset();
         }
 
-        // Rebuilds the skeleton in its setup pose with the initial skin (a skin the data lacks leaves none).
+        // Rebuilds the skeleton in its setup pose.
         public void Reset()
         {
             if (skeletonData == null)
@@ -55,10 +55,6 @@ namespace Spine.Unity
                 skeletonData = new SkeletonData();
             }
             _skeleton = new Skeleton(skeletonData);
-            if (!string.IsNullOrEmpty(initialSkinName))
-            {
-                _skeleton.skin = skeletonData.FindSkin(initialSkinName);
-            }
         }
 
         public void Update()
@@ -70,22 +66,16 @@ namespace Spine.Unity
     [AttributeUsage(AttributeTargets.Field)]
     public class SpineAnimation : Attribute
     {
-        public string startsWith;
-
         public SpineAnimation(string startsWith = "")
         {
-            this.startsWith = startsWith;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class SpineSkin : Attribute
     {
-        public string startsWith;
-
         public SpineSkin(string startsWith = "")
         {
-            this.startsWith = startsWith;
         }
     }
 }

@@ -6,11 +6,8 @@ namespace Spine
 {
     public abstract class CurveTimeline
     {
-        public int FrameCount;
-
         protected CurveTimeline(int frameCount)
         {
-            FrameCount = frameCount;
         }
 
         // Eases percent (0..1) between frameIndex and the next frame. No curve data is loaded

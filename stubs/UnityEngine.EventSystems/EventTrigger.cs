@@ -2,7 +2,7 @@
 // Unity runs the trigger entries set in the editor here; the game sets none, so the base does nothing.
 namespace UnityEngine.EventSystems
 {
-    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    public class EventTrigger : MonoBehaviour
     {
         public virtual void OnPointerDown(PointerEventData eventData)
         {

@@ -80,14 +80,6 @@ namespace UnityEngine.UI
             return point;
         }
 
-        // Stand-in only: runs OnPopulateMesh into a new VertexHelper, as Unity's canvas rebuild does.
-        public VertexHelper BuildMesh()
-        {
-            VertexHelper vh = new VertexHelper();
-            OnPopulateMesh(vh);
-            return vh;
-        }
-
         // The default mesh: one quad over the rect, in the graphic's color.
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {

@@ -12,15 +12,8 @@ namespace UnityEngine.UI
             set { m_Text = value ?? string.Empty; }
         }
 
-        public bool isFocused { get; private set; }
-
-        // Focuses the field while it is active and interactable.
         public void ActivateInputField()
         {
-            if (IsActive() && IsInteractable())
-            {
-                isFocused = true;
-            }
         }
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
+    public class Selectable : UIBehaviour
     {
         [field: SerializeField]
         public bool interactable { get; set; } = true;

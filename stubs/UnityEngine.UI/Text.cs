@@ -62,7 +62,6 @@ namespace UnityEngine.UI
         {
             TextGenerationSettings settings = new TextGenerationSettings();
             settings.generationExtents = extents;
-            settings.font = font;
             settings.fontSize = FontSize;
             settings.textAnchor = alignment;
             settings.color = color;

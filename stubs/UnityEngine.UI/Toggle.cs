@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Toggle : Selectable
     {
         [Serializable]
         public class ToggleEvent : UnityEvent<bool>
@@ -37,12 +37,6 @@ namespace UnityEngine.UI
                 }
                 onValueChanged.Invoke(m_IsOn);
             }
-        }
-
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set { SetToggleGroup(value, true); }
         }
 
         private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)

@@ -34,30 +34,20 @@ namespace UnityEngine
 
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
     public sealed class SpaceAttribute : Attribute
     {
-        public readonly float height;
-
         public SpaceAttribute(float height)
         {
-            this.height = height;
         }
     }
 
     public sealed class AddComponentMenu : Attribute
     {
-        public AddComponentMenu(string menuName)
-        {
-        }
-
         public AddComponentMenu(string menuName, int order)
         {
         }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component and Behaviour (headless engine stand-in; see README).
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -20,11 +18,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return ownerGameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return ownerGameObject.GetComponent(type);
         }
 
         public T GetComponentInChildren<T>()

@@ -94,27 +94,10 @@ namespace UnityEngine
             Input.pendingTouches = touches;
         }
 
-        public static void SetMouse(Vector3 position)
-        {
-            Input.mousePos = position;
-        }
-
         // Held until released; GetMouseButtonDown/Up report the frame where it changed.
         public static void SetMouseButton(int button, bool pressed)
         {
             Input.heldButtons[button] = pressed;
-        }
-
-        public static void SetKey(KeyCode key, bool pressed)
-        {
-            if (pressed)
-            {
-                Input.heldKeys.Add(key);
-            }
-            else
-            {
-                Input.heldKeys.Remove(key);
-            }
         }
 
         private static bool IsLive(MonoBehaviour b)

@@ -200,11 +200,6 @@ namespace UnityEngine
             return isPlaceholder ? GetComponent<T>() : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> result = new List<T>();
@@ -252,11 +247,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             EngineLoop.SendMessage(this, methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            EngineLoop.BroadcastMessage(this, methodName, value, options);
         }
 
         // Active objects only; a name with '/' is a path ("/Root/Child" from a root).

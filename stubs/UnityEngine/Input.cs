@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode (headless engine stand-in; see
-// README). The state is set through EngineLoop.SetTouches/SetMouse/SetMouseButton/SetKey.
-using System.Collections.Generic;
+// README). The state is set through EngineLoop.SetTouches/SetMouseButton.
 
 namespace UnityEngine
 {
@@ -32,12 +31,9 @@ namespace UnityEngine
         internal static Touch[] pendingTouches;
         internal static Vector3 mousePos;
         internal static readonly bool[] heldButtons = new bool[3];
-        internal static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
         private static Touch[] frameTouches = new Touch[0];
         private static bool[] buttons = new bool[3];
         private static bool[] lastButtons = new bool[3];
-        private static HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        private static HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
 
         public static bool multiTouchEnabled { get; set; } = true;
 
@@ -69,14 +65,15 @@ namespace UnityEngine
             return buttons[button] && !lastButtons[button];
         }
 
+        // The device's keys (the back button) are not pressed headless.
         public static bool GetKeyDown(KeyCode key)
         {
-            return keys.Contains(key) && !lastKeys.Contains(key);
+            return false;
         }
 
         public static bool GetKeyUp(KeyCode key)
         {
-            return !keys.Contains(key) && lastKeys.Contains(key);
+            return false;
         }
 
         internal static void BeginFrame()
@@ -92,8 +89,6 @@ namespace UnityEngine
                 TouchPhase phase = frameTouches[0].phase;
                 buttons[0] |= phase != TouchPhase.Ended && phase != TouchPhase.Canceled;
             }
-            lastKeys = keys;
-            keys = new HashSet<KeyCode>(heldKeys);
         }
 
         internal static void Reset()
@@ -104,9 +99,6 @@ namespace UnityEngine
             heldButtons[0] = heldButtons[1] = heldButtons[2] = false;
             buttons = new bool[3];
             lastButtons = new bool[3];
-            heldKeys.Clear();
-            keys.Clear();
-            lastKeys.Clear();
             multiTouchEnabled = true;
             simulateMouseWithTouches = true;
         }

@@ -97,11 +97,6 @@ namespace UnityEngine
             EngineLoop.DestroyNow(obj);
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            EngineLoop.DestroyNow(obj);
-        }
-
         // Scenes are never reloaded, so every object already survives.
         public static void DontDestroyOnLoad(Object target)
         {

@@ -61,22 +61,10 @@ namespace UnityEngine
     public struct RaycastHit
     {
         internal Collider m_Collider;
-        internal Vector3 m_Point;
-        internal float m_Distance;
 
         public Collider collider
         {
             get { return m_Collider; }
-        }
-
-        public Vector3 point
-        {
-            get { return m_Point; }
-        }
-
-        public float distance
-        {
-            get { return m_Distance; }
         }
     }
 
@@ -92,7 +80,7 @@ namespace UnityEngine
                 float distance;
                 if (c.enabled && Intersect(ray, c, out distance))
                 {
-                    hits.Add(new RaycastHit { m_Collider = c, m_Point = ray.GetPoint(distance), m_Distance = distance });
+                    hits.Add(new RaycastHit { m_Collider = c });
                 }
             }
             return hits.ToArray();

@@ -25,11 +25,6 @@ namespace UnityEngine
         {
             get { return new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); }
         }
-
-        public byte[] bytes
-        {
-            get { return data; }
-        }
     }
 
     public static class Resources

@@ -8,8 +8,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
-
         void Authenticate(Action<bool> callback);
     }
 }
@@ -20,11 +18,8 @@ namespace UnityEngine
     {
         private sealed class LocalPlayer : ILocalUser
         {
-            public bool authenticated { get; set; }
-
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = true;
                 callback?.Invoke(true);
             }
         }

@@ -2,7 +2,6 @@
 // Local paths and file:// URLs are read at once; http(s) never reaches the network and ends
 // with an error; any local path gives a placeholder AssetBundle.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -18,11 +17,8 @@ namespace UnityEngine
 
     public sealed class WWWForm
     {
-        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-
         public void AddField(string fieldName, string value)
         {
-            fields.Add(new KeyValuePair<string, string>(fieldName, value));
         }
 
         public void AddField(string fieldName, int i)
@@ -68,11 +64,6 @@ namespace UnityEngine
         }
 
         public ThreadPriority threadPriority { get; set; }
-
-        public byte[] bytes
-        {
-            get { return data; }
-        }
 
         public string text
         {

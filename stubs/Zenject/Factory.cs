@@ -4,12 +4,6 @@ namespace Zenject
 {
     public class Factory<TValue>
     {
-        [Inject] DiContainer _container;
-
-        public virtual TValue Create()
-        {
-            return (TValue)_container.Instantiate(typeof(TValue), null);
-        }
     }
 
     public class Factory<TParam, TValue>

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GUI (IMGUI; headless engine stand-in; see README).
-// Nothing is drawn; clicks and typed text come from the stand-in-only Click and TypeText.
+// Nothing is drawn; clicks come from the stand-in-only Click.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
     public class GUI
     {
         private static readonly List<string> s_Clicks = new List<string>();
-        private static readonly Queue<string> s_Texts = new Queue<string>();
 
         public static GUISkin skin { get; set; } = new GUISkin();
 
@@ -17,20 +16,9 @@ namespace UnityEngine
             s_Clicks.Add(label);
         }
 
-        // Stand-in only: the next text area drawn returns this text instead of its own, once.
-        public static void TypeText(string text)
-        {
-            s_Texts.Enqueue(text);
-        }
-
         internal static bool TakeClick(string label)
         {
             return s_Clicks.Remove(label ?? string.Empty);
-        }
-
-        internal static string TakeText(string text)
-        {
-            return s_Texts.Count > 0 ? s_Texts.Dequeue() : text;
         }
 
         public static bool Button(Rect position, string text)
@@ -38,9 +26,10 @@ namespace UnityEngine
             return TakeClick(text);
         }
 
+        // Nobody types headless: the text stays as it is.
         public static string TextArea(Rect position, string text)
         {
-            return TakeText(text);
+            return text;
         }
 
         public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)

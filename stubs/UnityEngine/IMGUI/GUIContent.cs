@@ -7,8 +7,6 @@ namespace UnityEngine
 
         public string text { get; set; }
 
-        public string tooltip { get; set; }
-
         public GUIContent(string text) : this(text, string.Empty)
         {
         }
@@ -16,7 +14,6 @@ namespace UnityEngine
         public GUIContent(string text, string tooltip)
         {
             this.text = text;
-            this.tooltip = tooltip;
         }
     }
 }

@@ -54,7 +54,7 @@ namespace UnityEngine
         public static string TextArea(string text, params GUILayoutOption[] options)
         {
             Place(options);
-            return GUI.TakeText(text);
+            return text;
         }
 
         public static void BeginHorizontal(params GUILayoutOption[] options)

@@ -7,9 +7,6 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
 
-        // Stand-in for tests: reseeds the generator so a run repeats.
-        public static void InitState(int seed) { rng = new System.Random(seed); }
-
         // 0..1, both ends included.
         static float Value() { return (float)(rng.Next() / (double)(int.MaxValue - 1)); }
 

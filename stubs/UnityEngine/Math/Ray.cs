@@ -14,7 +14,5 @@ namespace UnityEngine
 
         public Vector3 origin { get { return m_Origin; } }
         public Vector3 direction { get { return m_Direction; } }
-
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
     }
 }

@@ -26,11 +26,5 @@ namespace UnityEngine
         public float xMax { get { return m_X + m_Width; } }
         public float yMax { get { return m_Y + m_Height; } }
         public Vector2 size { get { return new Vector2(m_Width, m_Height); } }
-
-        // Used by the RectTransform stand-ins for hit tests.
-        public bool Contains(Vector2 p)
-        {
-            return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-        }
     }
 }

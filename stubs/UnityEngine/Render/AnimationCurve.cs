@@ -7,12 +7,6 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-        }
     }
 
     [Serializable]

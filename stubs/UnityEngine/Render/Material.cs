@@ -53,12 +53,6 @@ namespace UnityEngine
         public void SetVector(int nameID, Vector4 value) { values[nameID] = value; }
         public void SetTextureOffset(string propertyName, Vector2 offset) { values[Shader.PropertyToID(propertyName + "_ST.offset")] = offset; }
 
-        // Stand-in readers for tests (Unity has them too; src/ doesn't call them).
-        public float GetFloat(string propertyName) { return Get(Shader.PropertyToID(propertyName), 0f); }
-        public int GetInt(int nameID) { return Get(nameID, 0); }
-        public Vector4 GetVector(int nameID) { return Get(nameID, new Vector4()); }
-        public Vector2 GetTextureOffset(string propertyName) { return Get(Shader.PropertyToID(propertyName + "_ST.offset"), Vector2.zero); }
-
         T Get<T>(int nameID, T fallback)
         {
             object v;

@@ -9,9 +9,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { floats[name] = value; }
 
-        // Stand-in reader for tests (Unity has it too; src/ doesn't call it).
-        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
-
         // Renderer.Get/SetPropertyBlock copy the values across.
         internal void CopyFrom(MaterialPropertyBlock other)
         {

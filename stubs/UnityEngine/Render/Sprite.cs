@@ -24,15 +24,5 @@ namespace UnityEngine
                 return new Bounds(new Vector3((0.5f - pivot.x) * size.x, (0.5f - pivot.y) * size.y, 0f), size);
             }
         }
-
-        // Stand-in for host/tests (Unity's API; src/ doesn't call it).
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            Sprite s = new Sprite();
-            s.texture = texture;
-            s.textureRect = rect;
-            s.pivot = pivot;
-            return s;
-        }
     }
 }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public struct TextGenerationSettings
     {
-        public Font font;
         public Color color;
         public int fontSize;
         public float lineSpacing;
