@@ -8,7 +8,6 @@ namespace PrisaLin
 {
     public class UserFbResponse : App42CallBack
     {
-        private string result = string.Empty;
         private Action<bool, string, string> callback = (bool a, string b, string c) => { };
 
         // The player data is taken for the caller's signature; the caller updates it itself.
@@ -23,7 +22,6 @@ namespace PrisaLin
         /// </summary>
         public void OnSuccess(object obj)
         {
-            result = obj.ToString();
 
             var storage = obj as Storage;
             if (storage != null)
@@ -45,14 +43,8 @@ namespace PrisaLin
         /// </summary>
         public void OnException(Exception e)
         {
-            result = e.ToString();
             Debug.Log("Exception is : " + e);
             callback(false, string.Empty, string.Empty);
-        }
-
-        public string getResult()
-        {
-            return result;
         }
     }
 }

@@ -8,7 +8,6 @@ namespace PrisaLin
 {
     public class UserGCResponse : App42CallBack
     {
-        private string result = string.Empty;
         private Action<bool, string, string> callback = (bool a, string b, string c) => { };
 
         public UserGCResponse(Action<bool, string, string> _callback)
@@ -21,7 +20,6 @@ namespace PrisaLin
         /// </summary>
         public void OnSuccess(object obj)
         {
-            result = obj.ToString();
 
             var storage = obj as Storage;
             if (storage != null && storage.GetJsonDocList().Count > 0)
@@ -40,14 +38,8 @@ namespace PrisaLin
         /// </summary>
         public void OnException(Exception e)
         {
-            result = e.ToString();
             Debug.Log("Exception is : " + e);
             callback(false, string.Empty, string.Empty);
-        }
-
-        public string getResult()
-        {
-            return result;
         }
     }
 }

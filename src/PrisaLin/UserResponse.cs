@@ -7,7 +7,6 @@ namespace PrisaLin
 {
     public class UserResponse : App42CallBack
     {
-        private string result = string.Empty;
         private Action<bool> callback = (bool a) => { };
 
         public UserResponse(Action<bool> _callback)
@@ -17,20 +16,13 @@ namespace PrisaLin
 
         public void OnSuccess(object obj)
         {
-            result = obj.ToString();
             callback(true);
         }
 
         public void OnException(Exception e)
         {
-            result = e.ToString();
             Debug.Log("Exception is : " + e);
             callback(false);
-        }
-
-        public string getResult()
-        {
-            return result;
         }
     }
 }
