@@ -137,11 +137,11 @@ namespace Tests
             Assert.Equal(1, Owned(1).improvement);
             AssertMoney(before - mining.price.softCurrency);
 
-            foreach (int multiplier in new[] { 1, 10, 100 })
+            foreach (int multiplier in new[] { 1, 10, 100, 1 })
             {
-                if (multiplier > 1)
+                if (multiplier > 1 || Owned(1).improvement > 1)
                 {
-                    Multiplier(popup, multiplier == 10 ? 1 : 2);
+                    Multiplier(popup, multiplier == 1 ? 0 : multiplier == 10 ? 1 : 2);
                 }
                 int level = Owned(1).improvement;
                 double price = 0;
@@ -154,7 +154,7 @@ namespace Tests
                 Assert.Equal(level + multiplier, Owned(1).improvement);
                 AssertMoney(before - price);
             }
-            Assert.EndsWith("112", Game.Field<Text>(Row(popup, 1), "_nameText").text.TrimEnd(')'));
+            Assert.EndsWith("113", Game.Field<Text>(Row(popup, 1), "_nameText").text.TrimEnd(')'));
 
             Assert.False(Row(popup, 3).gameObject.activeSelf);
             Game.Click(RowButton(popup, 2));
