@@ -165,14 +165,24 @@ namespace Tests
             Assert.False(HudButton(HudElements.CallBoss).gameObject.activeSelf);
         });
 
+        /// <summary>The HUD's map button: the map, whose one ship marker is on the current star and one boss marker on the next.</summary>
+        static SpaceMap OpenMap()
+        {
+            Game.Click(HudButton(HudElements.StarMap));
+            Game.Run(1);
+            SpaceMap map = Game.Find<SpaceMap>();
+            StarComponent[] stars = Game.Field<Transform>(map, "_starsParent").GetComponentsInChildren<StarComponent>();
+            string Marked(string marker) => Game.Field<Text>(Assert.Single(stars, s => Game.Field<Component>(s, marker).gameObject.activeSelf), "_starName").text;
+            Assert.Equal(Localization.GetString(Game.Resolve<IConfigs>().StarSystems[Star()].starName), Marked("_mapShipComponent"));
+            Assert.Equal(Localization.GetString(Game.Resolve<IConfigs>().StarSystems[Star() + 1].starName), Marked("_boss"));
+            return map;
+        }
+
         [Fact]
         public void J28_TheMapButtonShowsTheGalaxyAndTheNextStarAndCloses() => Sandbox.Run(static () =>
         {
             Play();
-            Game.Click(HudButton(HudElements.StarMap));
-            Game.Run(1);
-
-            SpaceMap map = Game.Find<SpaceMap>();
+            SpaceMap map = OpenMap();
             Assert.Null(Game.Find<HUD>());
             Assert.Equal("Milky Way", Game.Field<Text>(map, "_galaxyName").text);
             Assert.Equal("0 / 5", Game.Field<Text>(map, "_galaxyInfo").text);
@@ -186,6 +196,8 @@ namespace Tests
             Game.Run(1);
             Assert.Null(Game.Find<SpaceMap>());
             Assert.NotNull(Game.Find<HUD>());
+            TapUntil(() => Star() == 3);
+            OpenMap();
             Assert.Empty(Game.Exceptions);
         });
 
