@@ -295,6 +295,8 @@ namespace Tests
             BoostData offered = Data.RewardsAd.First(b => b.name == "boost_income_x2");
             Assert.Equal(2 * offered.coef, boost.coef);
             Assert.Equal(2 * offered.Duration, boost.Duration);
+            Game.Run(Data.MaxTimeShowAd + 1);
+            Assert.True(adButton.activeSelf);
             Assert.Empty(Game.Exceptions);
         });
 

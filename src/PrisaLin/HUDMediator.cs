@@ -260,6 +260,7 @@ namespace PrisaLin
             // call throws before the timer is restarted.
             UnityEngine.Object.FindObjectOfType<BoostsPanel>().ResetPosition();
             _timer.Interval = GetRandomAdTime();
+            _timerManager.AddTimer(_timer);
             _timer.Start();
             _hud.ShowElement(HudElements.AdMsgButton, false);
             _popupsManager.CreateWindow(LogicAtomWindow.AdvertisementsPopupSingle, true, null, string.Empty);
