@@ -203,6 +203,8 @@ namespace Tests
             {
                 Game.Start();
                 Game.SkipTutorial();
+                EngineLoop.Pause(true);
+                EngineLoop.Pause(false);
                 var dlg = OpenFromSettings<SettingsDlg>(null);
                 Assert.Equal(Game.Resolve<Common.IBuildConfig>().Version, ButtonText(dlg, "_version"));
                 Assert.Equal("Sound: Medium", ButtonText(dlg, "_soundButtonText"));
@@ -212,6 +214,10 @@ namespace Tests
                 Assert.Equal("Sound: Max", ButtonText(dlg, "_soundButtonText"));
                 Assert.Equal("Music: Max", ButtonText(dlg, "_musicButtonText"));
                 Assert.Equal("Notifications: Off", ButtonText(dlg, "_notificationsButtonText"));
+                Assert.Empty(LocalNotification.Scheduled);
+                EngineLoop.Pause(true);
+                Assert.Empty(LocalNotification.Scheduled);
+                EngineLoop.Pause(false);
                 Assert.Equal(1f, Game.Field<AudioSource>(Game.Find<AudioManager>(), "ambience").volume);
 
                 string url = null;
@@ -235,6 +241,9 @@ namespace Tests
                 Assert.Equal("Sound: Off", ButtonText(dlg, "_soundButtonText"));
                 Assert.Equal(0f, Game.Field<float>(manager, "_soundFxVolume"));
                 Assert.Equal("Notifications: On", ButtonText(dlg, "_notificationsButtonText"));
+                EngineLoop.Pause(true);
+                Assert.Equal(new[] { 0, 2 }, LocalNotification.Scheduled.Keys.OrderBy(k => k));
+                EngineLoop.Pause(false);
                 Game.Click(Game.Field<Button>(dlg, "_soundButton"));
                 Assert.Equal("Sound: Medium", ButtonText(dlg, "_soundButtonText"));
             }, laterStart: true);

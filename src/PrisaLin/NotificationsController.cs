@@ -50,6 +50,11 @@ namespace PrisaLin
 
 		private void RegLocalNotification()
 		{
+			if (PlayerPrefs.GetInt("NOTIFICATIONS", 1) == 0)
+			{
+				return;
+			}
+
 			if (Configs.Instance != null)
 			{
 				// timerLastGameTime is multiplied by 60, so the delay is in seconds; for example,
@@ -112,9 +117,17 @@ namespace PrisaLin
 			);
 		}
 
+		/// <summary>
+		/// Off cancels the pending reminders; RegLocalNotification then schedules none until it is on.
+		/// </summary>
 		public static void EnableNotifications(bool isEnable)
 		{
-			Localization.GetString("notification_alert_action");
+			if (!isEnable)
+			{
+				LocalNotification.CancelNotification(NOTIFICATION_ID);
+				LocalNotification.CancelNotification(NOTIFICATION_END_MISSION_ID);
+				LocalNotification.CancelNotification(NOTIFICATION_COLLECTED_PASSIVE_REVENUE_ID);
+			}
 		}
 
 		public void SetDependencies(IProcessOwner processOwner)
