@@ -159,7 +159,7 @@ namespace UnityEngine
             return o;
         }
 
-        private static Object LoadFile(string path)
+        internal static Object LoadFile(string path)
         {
             string[] parts = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
             string file = parts.Length == 0 ? null : Resolve(Root, parts, false);
@@ -226,7 +226,8 @@ namespace UnityEngine
         }
     }
 
-    // A placeholder bundle: its asset of any name is a placeholder prefab named so.
+    // A placeholder bundle: its asset of any name is the prefab spec "bundles/<name>" of the Resources
+    // folder where there is one, else a placeholder prefab named so.
     public class AssetBundle : Object
     {
         private readonly string mainAsset;
@@ -258,7 +259,7 @@ namespace UnityEngine
             GameObject prefab;
             if (!prefabs.TryGetValue(name, out prefab))
             {
-                prefab = Resources.PlaceholderPrefab(name);
+                prefab = Resources.LoadFile("bundles/" + name) as GameObject ?? Resources.PlaceholderPrefab(name);
                 prefabs[name] = prefab;
             }
             if (typeof(Component).IsAssignableFrom(type))
