@@ -38,15 +38,27 @@ namespace Tests
             Game.Click(Game.Find<ProfilePopup>().transform.Find(button).GetComponent<Button>());
         }
 
-        /// <summary>Profile → Mail: the e-mail dialog (its buttons' calls are its handlers), address and password typed in.</summary>
+        /// <summary>Profile → Mail: the e-mail dialog, the address typed in (and finished), then the password.</summary>
         static EmailDlg Mail(string address, string password)
         {
             Profile("MailButton");
             Game.Run(2);
             EmailDlg dlg = Game.Find<EmailDlg>();
-            Game.Field<InputField>(dlg, "emailInput").text = address;
-            Game.Field<InputField>(dlg, "passInput").text = password;
+            Type(dlg, "emailInput", address, true);
+            Type(dlg, "passInput", password, false);
             return dlg;
+        }
+
+        /// <summary>The player types into a field of the view, and finishes typing (leaves the field) if done.</summary>
+        static void Type(object view, string field, string text, bool done)
+        {
+            InputField input = Game.Field<InputField>(view, field);
+            input.text = text;
+            if (done)
+            {
+                input.EndEdit();
+            }
+            EngineLoop.RunFrame(0.1f);
         }
 
         static string Text(object view, string field)
@@ -133,8 +145,7 @@ namespace Tests
             Game.SkipTutorial();
             EmailDlg dlg = Mail("pilot@example.com", "secret");
 
-            dlg.OnPassEndClick();
-            Game.Run(0.2f);
+            Press(dlg, "loginButton");
             Assert.Equal(Localization.GetString("maillogin_user_created_success"), Text(dlg, "errorHolder"));
             Assert.Equal("pilot@example.com", Game.Resolve<IPlayerData>().Mail);
             Assert.True(Game.Field<Button>(dlg, "logoutButton").interactable);
@@ -148,25 +159,25 @@ namespace Tests
             Game.SkipTutorial();
             IPlayerData player = Game.Resolve<IPlayerData>();
             EmailDlg dlg = Mail("pilot@", "secret");
-            dlg.OnPassEndClick();
             Assert.Equal(Localization.GetString("email_format_error"), Text(dlg, "errorHolder"));
+            Type(dlg, "passInput", "secret", true);
             Assert.False(Game.Field<Button>(dlg, "loginButton").interactable);
             Assert.Empty(player.Mail);
 
-            Game.Field<InputField>(dlg, "emailInput").text = "pilot@example.com";
-            dlg.OnPassEndClick();
-            dlg.OnLogoutClick();
+            Type(dlg, "emailInput", "pilot@example.com", true);
+            Press(dlg, "loginButton");
+            Assert.Equal("pilot@example.com", player.Mail);
+            Press(dlg, "logoutButton");
             Assert.Empty(player.Mail);
             Assert.False(Game.Field<Button>(dlg, "logoutButton").interactable);
 
-            dlg.OnPassEndClick();
-            Game.Run(3);
-            dlg.OnForgottClick();
+            Type(dlg, "passInput", "secret", true);
+            Press(dlg, "forgottButton");
             Assert.Empty(player.Password);
-            dlg.OnPassEndClick();
+            Type(dlg, "passInput", "wrong", true);
             Assert.Equal(Localization.GetString("maillogin_invalid_auth"), Text(dlg, "errorHolder"));
 
-            dlg.OnCloseClick();
+            Game.Click(dlg.transform.Find("CloseButton").GetComponent<Button>());
             Game.Run(0.5f);
             Assert.Null(Game.Find<MailPopup>());
             Assert.NotNull(Settings());
