@@ -38,7 +38,6 @@ namespace Host
             Root("StartUp", typeof(StartUp), typeof(AppsFlyerTrackerCallbacks));
             Root("MessagePanel", typeof(MessagePanel));
             Root("GameCentrHandler", typeof(GameCentrHandler));
-            Root("FriendsManager", typeof(FriendsManager));
             Root("MoveTextHandler", typeof(MoveTextHandler));
             Root("NotificationsController", typeof(NotificationsController));
 

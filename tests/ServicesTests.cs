@@ -115,23 +115,24 @@ namespace Tests
         });
 
         [Fact]
-        public void J32_ProfileFriendsLogsInFirstThenOpensTheFriendsPopupWhichCloses() => Sandbox.Run(static () =>
+        public void J32_ProfileFacebookFetchesTheFriendsWhomTheFriendsPopupShowsAndCloses() => Sandbox.Run(static () =>
         {
+            FB.TestFriends.AddRange(new[] { "Ann", "Bob" });
             Game.Start();
             Game.SkipTutorial();
-            Profile("FriendsButton");
+            Profile("FacebookButton");
             Game.Run(1);
             Assert.True(FB.IsLoggedIn);
             Assert.Equal(Game.Resolve<IPlayerData>().UserName, Game.Field<InputField>(Game.Find<ProfilePopup>(), "input").text);
-            Assert.Null(Game.Find<FacebookFriendsPopup>());
+            Assert.Equal(new[] { "Ann", "Bob" }, FriendsManager.GetFriends().Select(f => f.name));
 
             ProfileButton("FriendsButton");
             Game.Run(2);
             Assert.Null(Game.Find<ProfilePopup>());
             FacebookFriendDlg friends = Game.Find<FacebookFriendDlg>();
-            Assert.NotNull(friends);
+            Assert.Equal(new[] { "Ann", "Bob" }, UnityEngine.Object.FindObjectsOfType<FriendInfo>().Select(f => Text(f, "friendName")));
 
-            friends.OnClose();
+            Game.Click(friends.transform.Find("CloseButton").GetComponent<Button>());
             Game.Run(0.5f);
             Assert.Null(Game.Find<FacebookFriendsPopup>());
             Assert.NotNull(Settings());

@@ -15,6 +15,7 @@ namespace PrisaLin
         {
             if (Instance)
                 return;
+            new GameObject("FriendsManager").AddComponent<FriendsManager>();
         }
 
         public static List<FriendData> GetFriends()

@@ -1,6 +1,6 @@
 // Stand-in for the Facebook.Unity SDK (headless vendor stand-in; see README). Sign-in signs in a
 // local player at once; the Graph API answers /me, /me/taggable_friends and /me/picture for that
-// player, locally. Callbacks are called at once.
+// player, locally (its friends are FB.TestFriends). Callbacks are called at once.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -58,6 +58,9 @@ namespace Facebook.Unity
     public static class FB
     {
         private static string _accessToken;
+
+        // Stand-in-only: the names of the signed-in player's friends, as a test or the host sets them; none by default.
+        public static readonly List<string> TestFriends = new List<string>();
 
         public static bool IsInitialized { get; private set; }
 
@@ -159,7 +162,13 @@ namespace Facebook.Unity
                 case "me":
                     return FBResult.Ok(new Dictionary<string, object> { { "id", UserId }, { "name", UserName } });
                 case "me/taggable_friends":
-                    return FBResult.Ok(new Dictionary<string, object> { { "data", new List<object>() } });
+                    List<object> friends = new List<object>();
+                    foreach (string friend in TestFriends)
+                    {
+                        Dictionary<string, object> silhouette = new Dictionary<string, object> { { "is_silhouette", true } };
+                        friends.Add(new Dictionary<string, object> { { "name", friend }, { "picture", new Dictionary<string, object> { { "data", silhouette } } } });
+                    }
+                    return FBResult.Ok(new Dictionary<string, object> { { "data", friends } });
                 case "me/picture":
                     FBResult picture = FBResult.Ok(new Dictionary<string, object>());
                     picture.Texture = new Texture2D(50, 50, TextureFormat.RGBA32, false);
