@@ -6,6 +6,7 @@ using Facebook.Unity;
 using OnePF;
 using PrisaLin;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -260,14 +261,24 @@ namespace Tests
             Assert.Equal("android_api_key", Analytics.MonoSingleton<Analytics.Flurry>.Instance.ApiKey);
 
             Packs();
-            Dictionary<string, object> store = infinario.TrackedEvents.Where(e => (string)e["type"] == "store_opened")
+            Func<string, Dictionary<string, object>> sent = type => infinario.TrackedEvents.Where(e => (string)e["type"] == type)
                 .Select(e => (Dictionary<string, object>)e["properties"]).Single();
-            Assert.Equal("Organic", store["af_status"]);
-            Assert.Equal(Game.Resolve<Common.IBuildConfig>().Version, store["app_version"]);
+            Assert.Equal("Organic", sent("store_opened")["af_status"]);
+            Assert.Equal(Game.Resolve<Common.IBuildConfig>().Version, sent("store_opened")["app_version"]);
             Assert.Contains(Analytics.FlurryAndroid.Events, e => e.Key == "store_opened" && e.Value["af_status"] == "Organic");
 
+            // A mission from the menu; its completion's properties, which the game then clears and reuses for AppsFlyer.
+            Game.Resolve<IPlayerWallet>().Add(new MoneyData { softCurrency = 1000 });
+            Game.Field<Toggle>(Game.Find<MenuPanel>(), "_openMission").OnPointerClick(new PointerEventData(EventSystem.current));
+            Game.Run(0.1f);
+            Game.Click(Game.Field<Button>(UnityEngine.Object.FindObjectsOfType<MissionItemPanel>()[0], "button"));
+            string mission = ((MissionData)Game.Resolve<IProcessOwner>().GetActiveMission().Data).type;
+            Game.Run(25);
+            Assert.Equal(mission, sent("mission_complete")["mission_type"]);
+            Assert.Equal(Game.Resolve<ICalculateIndexStar>().Calculate().ToString(), AppsFlyer.RichEvents.Single(e => e.Key == "mission_complete").Value["af_level"]);
+
             EngineLoop.Quit();
-            Assert.Equal(new[] { "session_start", "level_start", "tutorial", "store_opened", "session_end" }, infinario.TrackedEvents.Select(e => (string)e["type"]));
+            Assert.Equal(new[] { "session_start", "level_start", "tutorial", "store_opened", "store_opened", "soft_purchase_coins", "mission_complete", "session_end" }, infinario.TrackedEvents.Select(e => (string)e["type"]));
         });
     }
 }

@@ -17,6 +17,9 @@ public static class AppsFlyer
     // Every receipt as its values plus purchase_data, signature, price, currency.
     public static readonly List<Dictionary<string, string>> Receipts = new List<Dictionary<string, string>>();
 
+    // Every rich event as (name, a copy of its values), in order.
+    public static readonly List<KeyValuePair<string, Dictionary<string, string>>> RichEvents = new List<KeyValuePair<string, Dictionary<string, string>>>();
+
     public static void init(string devKey)
     {
         DevKey = devKey;
@@ -65,6 +68,7 @@ public static class AppsFlyer
 
     public static void trackRichEvent(string eventName, Dictionary<string, string> eventValues)
     {
+        RichEvents.Add(new KeyValuePair<string, Dictionary<string, string>>(eventName, new Dictionary<string, string>(eventValues)));
         if (IsDebug)
         {
             Debug.Log("[AppsFlyer] trackRichEvent " + eventName);

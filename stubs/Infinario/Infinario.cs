@@ -14,7 +14,7 @@ namespace Infinario
 
         public string AppVersion { get; private set; }
 
-        // Every tracked event as {type, properties, timestamp}, and every customer update's properties.
+        // Every tracked event as {type, a copy of its properties at the send, timestamp}, and every customer update's properties.
         public readonly List<Dictionary<string, object>> TrackedEvents = new List<Dictionary<string, object>>();
         public readonly List<Dictionary<string, object>> Updates = new List<Dictionary<string, object>>();
 
@@ -43,7 +43,7 @@ namespace Infinario
             TrackedEvents.Add(new Dictionary<string, object>
             {
                 { "type", type },
-                { "properties", properties ?? new Dictionary<string, object>() },
+                { "properties", new Dictionary<string, object>(properties ?? new Dictionary<string, object>()) },
                 { "timestamp", Utils.GetCurrentTimestamp() }
             });
             Debug.Log("[Infinario] Track " + type);
