@@ -6,6 +6,7 @@ using Facebook.Unity;
 using OnePF;
 using PrisaLin;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -38,15 +39,27 @@ namespace Tests
             Game.Click(Game.Find<ProfilePopup>().transform.Find(button).GetComponent<Button>());
         }
 
-        /// <summary>Profile → Mail: the e-mail dialog (its buttons' calls are its handlers), address and password typed in.</summary>
+        /// <summary>Profile → Mail: the e-mail dialog, the address typed in (and finished), then the password.</summary>
         static EmailDlg Mail(string address, string password)
         {
             Profile("MailButton");
             Game.Run(2);
             EmailDlg dlg = Game.Find<EmailDlg>();
-            Game.Field<InputField>(dlg, "emailInput").text = address;
-            Game.Field<InputField>(dlg, "passInput").text = password;
+            Type(dlg, "emailInput", address, true);
+            Type(dlg, "passInput", password, false);
             return dlg;
+        }
+
+        /// <summary>The player types into a field of the view, and finishes typing (leaves the field) if done.</summary>
+        static void Type(object view, string field, string text, bool done)
+        {
+            InputField input = Game.Field<InputField>(view, field);
+            input.text = text;
+            if (done)
+            {
+                input.EndEdit();
+            }
+            EngineLoop.RunFrame(0.1f);
         }
 
         static string Text(object view, string field)
@@ -103,23 +116,24 @@ namespace Tests
         });
 
         [Fact]
-        public void J32_ProfileFriendsLogsInFirstThenOpensTheFriendsPopupWhichCloses() => Sandbox.Run(static () =>
+        public void J32_ProfileFacebookFetchesTheFriendsWhomTheFriendsPopupShowsAndCloses() => Sandbox.Run(static () =>
         {
+            FB.TestFriends.AddRange(new[] { "Ann", "Bob" });
             Game.Start();
             Game.SkipTutorial();
-            Profile("FriendsButton");
+            Profile("FacebookButton");
             Game.Run(1);
             Assert.True(FB.IsLoggedIn);
             Assert.Equal(Game.Resolve<IPlayerData>().UserName, Game.Field<InputField>(Game.Find<ProfilePopup>(), "input").text);
-            Assert.Null(Game.Find<FacebookFriendsPopup>());
+            Assert.Equal(new[] { "Ann", "Bob" }, FriendsManager.GetFriends().Select(f => f.name));
 
             ProfileButton("FriendsButton");
             Game.Run(2);
             Assert.Null(Game.Find<ProfilePopup>());
             FacebookFriendDlg friends = Game.Find<FacebookFriendDlg>();
-            Assert.NotNull(friends);
+            Assert.Equal(new[] { "Ann", "Bob" }, UnityEngine.Object.FindObjectsOfType<FriendInfo>().Select(f => Text(f, "friendName")));
 
-            friends.OnClose();
+            Game.Click(friends.transform.Find("CloseButton").GetComponent<Button>());
             Game.Run(0.5f);
             Assert.Null(Game.Find<FacebookFriendsPopup>());
             Assert.NotNull(Settings());
@@ -133,8 +147,7 @@ namespace Tests
             Game.SkipTutorial();
             EmailDlg dlg = Mail("pilot@example.com", "secret");
 
-            dlg.OnPassEndClick();
-            Game.Run(0.2f);
+            Press(dlg, "loginButton");
             Assert.Equal(Localization.GetString("maillogin_user_created_success"), Text(dlg, "errorHolder"));
             Assert.Equal("pilot@example.com", Game.Resolve<IPlayerData>().Mail);
             Assert.True(Game.Field<Button>(dlg, "logoutButton").interactable);
@@ -148,25 +161,25 @@ namespace Tests
             Game.SkipTutorial();
             IPlayerData player = Game.Resolve<IPlayerData>();
             EmailDlg dlg = Mail("pilot@", "secret");
-            dlg.OnPassEndClick();
             Assert.Equal(Localization.GetString("email_format_error"), Text(dlg, "errorHolder"));
+            Type(dlg, "passInput", "secret", true);
             Assert.False(Game.Field<Button>(dlg, "loginButton").interactable);
             Assert.Empty(player.Mail);
 
-            Game.Field<InputField>(dlg, "emailInput").text = "pilot@example.com";
-            dlg.OnPassEndClick();
-            dlg.OnLogoutClick();
+            Type(dlg, "emailInput", "pilot@example.com", true);
+            Press(dlg, "loginButton");
+            Assert.Equal("pilot@example.com", player.Mail);
+            Press(dlg, "logoutButton");
             Assert.Empty(player.Mail);
             Assert.False(Game.Field<Button>(dlg, "logoutButton").interactable);
 
-            dlg.OnPassEndClick();
-            Game.Run(3);
-            dlg.OnForgottClick();
+            Type(dlg, "passInput", "secret", true);
+            Press(dlg, "forgottButton");
             Assert.Empty(player.Password);
-            dlg.OnPassEndClick();
+            Type(dlg, "passInput", "wrong", true);
             Assert.Equal(Localization.GetString("maillogin_invalid_auth"), Text(dlg, "errorHolder"));
 
-            dlg.OnCloseClick();
+            Game.Click(dlg.transform.Find("CloseButton").GetComponent<Button>());
             Game.Run(0.5f);
             Assert.Null(Game.Find<MailPopup>());
             Assert.NotNull(Settings());
@@ -248,14 +261,24 @@ namespace Tests
             Assert.Equal("android_api_key", Analytics.MonoSingleton<Analytics.Flurry>.Instance.ApiKey);
 
             Packs();
-            Dictionary<string, object> store = infinario.TrackedEvents.Where(e => (string)e["type"] == "store_opened")
+            Func<string, Dictionary<string, object>> sent = type => infinario.TrackedEvents.Where(e => (string)e["type"] == type)
                 .Select(e => (Dictionary<string, object>)e["properties"]).Single();
-            Assert.Equal("Organic", store["af_status"]);
-            Assert.Equal(Game.Resolve<Common.IBuildConfig>().Version, store["app_version"]);
+            Assert.Equal("Organic", sent("store_opened")["af_status"]);
+            Assert.Equal(Game.Resolve<Common.IBuildConfig>().Version, sent("store_opened")["app_version"]);
             Assert.Contains(Analytics.FlurryAndroid.Events, e => e.Key == "store_opened" && e.Value["af_status"] == "Organic");
 
+            // A mission from the menu; its completion's properties, which the game then clears and reuses for AppsFlyer.
+            Game.Resolve<IPlayerWallet>().Add(new MoneyData { softCurrency = 1000 });
+            Game.Field<Toggle>(Game.Find<MenuPanel>(), "_openMission").OnPointerClick(new PointerEventData(EventSystem.current));
+            Game.Run(0.1f);
+            Game.Click(Game.Field<Button>(UnityEngine.Object.FindObjectsOfType<MissionItemPanel>()[0], "button"));
+            string mission = ((MissionData)Game.Resolve<IProcessOwner>().GetActiveMission().Data).type;
+            Game.Run(25);
+            Assert.Equal(mission, sent("mission_complete")["mission_type"]);
+            Assert.Equal(Game.Resolve<ICalculateIndexStar>().Calculate().ToString(), AppsFlyer.RichEvents.Single(e => e.Key == "mission_complete").Value["af_level"]);
+
             EngineLoop.Quit();
-            Assert.Equal(new[] { "session_start", "level_start", "tutorial", "store_opened", "session_end" }, infinario.TrackedEvents.Select(e => (string)e["type"]));
+            Assert.Equal(new[] { "session_start", "level_start", "tutorial", "store_opened", "store_opened", "soft_purchase_coins", "mission_complete", "session_end" }, infinario.TrackedEvents.Select(e => (string)e["type"]));
         });
     }
 }
