@@ -98,6 +98,7 @@ namespace Tests
             Game.SkipTutorial();
             SettingsDlg settings = Settings();
             IPlayerData player = Game.Resolve<IPlayerData>();
+            Assert.False(FB.IsLoggedIn);
 
             Press(settings, "_facebookButton");
             Game.Run(1);
@@ -116,29 +117,47 @@ namespace Tests
         });
 
         [Fact]
-        public void J32_ProfileFacebookFetchesTheFriendsWhomTheFriendsPopupShowsAndCloses() => Sandbox.Run(static () =>
+        public void J32_ProfileFacebookFetchesTheFriendsWhomTheFriendsPopupShowsAndClosesAndALaterStartLogsInAgain()
         {
-            FB.TestFriends.AddRange(new[] { "Ann", "Bob" });
-            Game.Start();
-            Game.SkipTutorial();
-            Profile("FacebookButton");
-            Game.Run(1);
-            Assert.True(FB.IsLoggedIn);
-            Assert.Equal(Game.Resolve<IPlayerData>().UserName, Game.Field<InputField>(Game.Find<ProfilePopup>(), "input").text);
-            Assert.Equal(new[] { "Ann", "Bob" }, FriendsManager.GetFriends().Select(f => f.name));
+            Sandbox.Run(static () =>
+            {
+                FB.TestFriends.AddRange(new[] { "Ann", "Bob" });
+                Game.Start();
+                Game.SkipTutorial();
+                Profile("FacebookButton");
+                Game.Run(1);
+                Assert.True(FB.IsLoggedIn);
+                Assert.NotEmpty(Game.Resolve<IPlayerData>().FacebookToken);
+                Assert.Equal(Game.Resolve<IPlayerData>().UserName, Game.Field<InputField>(Game.Find<ProfilePopup>(), "input").text);
+                Assert.Equal(new[] { "Ann", "Bob" }, FriendsManager.GetFriends().Select(f => f.name));
 
-            ProfileButton("FriendsButton");
-            Game.Run(2);
-            Assert.Null(Game.Find<ProfilePopup>());
-            FacebookFriendDlg friends = Game.Find<FacebookFriendDlg>();
-            Assert.Equal(new[] { "Ann", "Bob" }, UnityEngine.Object.FindObjectsOfType<FriendInfo>().Select(f => Text(f, "friendName")));
+                ProfileButton("FriendsButton");
+                Game.Run(2);
+                Assert.Null(Game.Find<ProfilePopup>());
+                FacebookFriendDlg friends = Game.Find<FacebookFriendDlg>();
+                Assert.Equal(new[] { "Ann", "Bob" }, UnityEngine.Object.FindObjectsOfType<FriendInfo>().Select(f => Text(f, "friendName")));
 
-            Game.Click(friends.transform.Find("CloseButton").GetComponent<Button>());
-            Game.Run(0.5f);
-            Assert.Null(Game.Find<FacebookFriendsPopup>());
-            Assert.NotNull(Settings());
-            Assert.Empty(Game.Exceptions);
-        });
+                Game.Click(friends.transform.Find("CloseButton").GetComponent<Button>());
+                Game.Run(0.5f);
+                Assert.Null(Game.Find<FacebookFriendsPopup>());
+                Assert.NotNull(Settings());
+                Assert.Empty(Game.Exceptions);
+            });
+            // The later start logs in again from the stored token, with no click.
+            Sandbox.Run(static () =>
+            {
+                FB.TestFriends.AddRange(new[] { "Ann", "Bob" });
+                Game.Start();
+                Game.SkipTutorial();
+                Assert.True(FB.IsLoggedIn);
+                Assert.Equal(new[] { "Ann", "Bob" }, FriendsManager.GetFriends().Select(f => f.name));
+                Profile("FriendsButton");
+                Game.Run(2);
+                Assert.Equal(new[] { "Ann", "Bob" }, UnityEngine.Object.FindObjectsOfType<FriendInfo>().Select(f => Text(f, "friendName")));
+                Assert.NotEmpty(Game.Resolve<IPlayerData>().FacebookToken);
+                Assert.Empty(Game.Exceptions);
+            }, laterStart: true);
+        }
 
         [Fact]
         public void J33_ProfileMailBindsTheAddressToAServerAccount() => Sandbox.Run(static () =>

@@ -6,11 +6,13 @@ namespace PrisaLin
     {        
         private readonly IBuildConfig _buildConfig;
         private readonly ITravelling _travelling;
+        private readonly IFacebookController _facebookController;
 
-        public StartSessionCommand(IBuildConfig buildConfig, ITravelling travelling)
+        public StartSessionCommand(IBuildConfig buildConfig, ITravelling travelling, IFacebookController facebookController)
         {
             _buildConfig = buildConfig;
             _travelling = travelling;
+            _facebookController = facebookController;
         }
 
         /// <summary>
@@ -23,6 +25,7 @@ namespace PrisaLin
             Infinario.Infinario infinario = Infinario.Infinario.GetInstance();
             infinario.TrackSessionStart();
             _travelling.AnalyticLevelStart();
+            _facebookController.InitSocial();
 
             callback();
         }
