@@ -51,6 +51,7 @@ public class AdCorrectPosition : UnityEngine.MonoBehaviour {
             int padding = 100;
             RectTransform rt = transform.GetComponent<RectTransform>();
             rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, padding);
+            clb();
         }));
     }
 
