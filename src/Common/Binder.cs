@@ -13,6 +13,7 @@ namespace Common
     public class Binder<T> : IBinder<T>
     {
         private UnityAction _unityAction;
+        private Dictionary<T, UnityAction> _unityActions = new Dictionary<T, UnityAction>();
         protected Dictionary<T, Tuple<IEventSource, Action<object[]>>> _BinderUnits = new Dictionary<T, Tuple<IEventSource, Action<object[]>>>();
 
         /// <summary>
@@ -43,8 +44,8 @@ namespace Common
                 throw new UnityException("There is no binder unit for this logic: " + logicUnit);
             }
 
-            // Only the most recent wrapper is kept in this field, so Release can remove only the
-            // last one bound.
+            // The most recent wrapper is kept in this field; each key's wrapper is also kept so
+            // Release can remove it.
             this._unityAction = () =>
                 {
   
@@ -58,13 +59,16 @@ namespace Common
             // The sources shown here clear their existing listeners first, so each source keeps
             // only the latest binding.
             pair.First.AddListener(_unityAction);
+            _unityActions[logicUnit] = _unityAction;
         }
 
         public void Release()
         {
             foreach (var pair in _BinderUnits)
             {
-                pair.Value.First.RemoveListener(_unityAction);
+                UnityAction boundAction;
+                if (_unityActions.TryGetValue(pair.Key, out boundAction))
+                    pair.Value.First.RemoveListener(boundAction);
             }
         }
     }
