@@ -58,10 +58,10 @@ namespace Common
         /// <returns></returns>
         public double Heuristic(int inStart_X, int inStart_Y, int inEnd_X, int inEnd_Y)
         {
-            // Fixed to 1, so only the squared distance is returned. From (0,0) to (3,4) that gives
-            // 25, where the Euclidean distance is 5. Through PathSolver this is also the step
+            // Fixed to 4, so only the Manhattan distance is returned. From (0,0) to (3,4) that gives
+            // 7, the number of orthogonal steps. Through PathSolver this is also the step
             // cost: an orthogonal step costs 1 and a diagonal step costs 2.
-            int type = 1;//выбор типа рассчета
+            int type = 4;//выбор типа рассчета
 
             int dx = Math.Abs(inStart_X - inEnd_X);
             int dy = Math.Abs(inStart_Y - inEnd_Y);
