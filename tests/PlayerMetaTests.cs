@@ -189,8 +189,18 @@ namespace Tests
             Sandbox.Run(static () =>
             {
                 Game.Start();
+                Game.Resolve<IPlayerWallet>().Add(new MoneyData { softCurrency = 10000 }, true);
                 OpenFromSettings<AchievementsListPopup>("_achievementsButton");
                 Assert.Equal("Taps: 100", Game.Field<Text>(AchievementRow("Taps"), "text").text);
+
+                double hard = Wallet.MoneyData.hardCurrency;
+                AchievementItemPanel coins = AchievementRow("Coins");
+                for (int level = 0; level < 4; level++)
+                {
+                    Game.Click(Game.Field<Button>(coins, "button"));
+                }
+                Assert.Equal(hard + 2 + 4 + 6, Wallet.MoneyData.hardCurrency);
+                Assert.False(Game.Field<Button>(coins, "button").gameObject.activeSelf);
             }, laterStart: true);
         }
 

@@ -99,13 +99,8 @@ namespace PrisaLin
 
                 _collectedAchievements.Add(collectedAchievement);
 
-                // The collected count is one-based here, so step back to pick the threshold of the
-                // last claimed level; with 2 claimed and counts [10,50,100], count1 becomes 50.
-                if (collectedAchievement > 0)
-                {
-                    collectedAchievement -= 1;
-                }
-
+                // The collected count picks the threshold of the next unclaimed level; with 2
+                // claimed and counts [10,50,100], count1 becomes 100.
                 if (collectedAchievement < achievementTasks[i].counts.Count)
                 {
                     achievementTasks[i].count1 = achievementTasks[i].counts[collectedAchievement];
@@ -207,8 +202,8 @@ namespace PrisaLin
         {
             int lv = GetTaskLevel(task);
 
-            // True only while the claimed count is ahead of the level reached.
-            return lv < GetTaskRewardCollected(task);
+            // True once the claimed count has caught up with the level reached.
+            return lv <= GetTaskRewardCollected(task);
         }
 
         public void CollectTask(Task task)
@@ -223,7 +218,7 @@ namespace PrisaLin
             }
             var lv = _collectedAchievements[index];
             // Guards against claiming more than counts.Count levels.
-            if (lv > task.data.counts.Count)
+            if (lv >= task.data.counts.Count)
             {
                 return;
             }
