@@ -39,7 +39,7 @@ namespace PrisaLin
         }
 
         /// <summary>
-        /// Builds a data context but does not pass it on; the window is created with no data.
+        /// Builds a data context and creates the window with it.
         /// </summary>
         public static void Show(IWindowsManager windowsManager, IProcessOwner processOwner,IPlayerWallet playerWallet, IPlayerData playerData, 
             IConfigs configs, ICalculateIndexStar calculateIndexStar, BoostData reward, System.Action<bool> onSelectAction, bool insert )
@@ -55,7 +55,7 @@ namespace PrisaLin
                               CalculateIndexStar = calculateIndexStar
                           };
             
-            windowsManager.CreateWindow(LogicAtomWindow.AdvertisementsPopupDouble, true, null);
+            windowsManager.CreateWindow(LogicAtomWindow.AdvertisementsPopupDouble, true, null, data);
         }
 
         private void SetReward(BoostData _reward, IModifiedMoneyByCrewMembers valueModifier)
@@ -75,9 +75,8 @@ namespace PrisaLin
             _configs = context.Configs;
             _calculateIndexStar = context.CalculateIndexStar;
 
-            // This passes the reward field as it stands now, so it has to be set before this call,
-            // or reward.sprite will be read from null.
-            SetReward(reward, context.ModifiedMoneyByCrewMembers);
+            // This passes the reward from the context, which also sets the reward field.
+            SetReward(context.Reward, context.ModifiedMoneyByCrewMembers);
 
             SetSelectAction(context.SelectAction);
         }
