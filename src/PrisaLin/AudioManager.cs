@@ -43,6 +43,8 @@ namespace PrisaLin
 
         private AudioSource currentActive       = null;
 
+        private Coroutine musicFade             = null;
+
         private float _soundFxVolume    = 0.5f;
 
         private float _musicVolume      = 0.2f;
@@ -241,11 +243,15 @@ namespace PrisaLin
 
             // Even without the fade-out, the new track still rises from its source's current
             // volume.
+            if(Instance.musicFade != null) {
+                Instance.StopCoroutine(Instance.musicFade);
+                Instance.musicFade = null;
+            }
             if(withoutFade) {
                 last.Stop();
                 last.clip = null;
             } else {
-                Instance.StartCoroutine( Instance.FadeIn(last, () => { 
+                Instance.musicFade = Instance.StartCoroutine( Instance.FadeIn(last, () => { 
                     last.Stop();
                     last.clip = null;
                 } ));
@@ -266,9 +272,9 @@ namespace PrisaLin
             // A volume of zero skips the loop, avoiding division by zero.
             if(src.volume > 0)
             {
-                // Volume v drops at time/v per second: v=0.2, time=0.5 gives 2.5/s, silent in
-                // about 0.08 s.
-                float delta = time/src.volume;
+                // Volume v drops at v/time per second: v=0.2, time=0.5 gives 0.4/s, silent in
+                // about 0.5 s.
+                float delta = src.volume/time;
                 while(src.volume > 0)
                 {
                     src.volume -= delta*Time.deltaTime;
@@ -287,9 +293,9 @@ namespace PrisaLin
             // If volume is already at or above the target, the loop never runs and the line below
             // sets it exactly.
             if(prm > 0) {
-                // Rises at time/gap per second: from 0 to 0.2 with time 0.5 gives 2.5/s, about
-                // 0.08 s.
-                delta = Mathf.Abs(time/prm);
+                // Rises at gap/time per second: from 0 to 0.2 with time 0.5 gives 0.4/s, about
+                // 0.5 s.
+                delta = Mathf.Abs(prm/time);
             }
 
             while(src.volume < value)
