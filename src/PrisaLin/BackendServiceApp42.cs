@@ -88,6 +88,7 @@ namespace PrisaLin
             () =>
             {
               SaveLocal();
+              _callback.Invoke();
             },
             (Dictionary<string, object> dic) =>
             {
@@ -257,8 +258,8 @@ namespace PrisaLin
                 {
                   UpdateUserDataFromExist(json, userID);
                   status("maillogin_user_updated", false);
-                  done();
                 }
+                done();
               }));
             }
             else
@@ -266,8 +267,8 @@ namespace PrisaLin
               status("maillogin_invalid_auth", true);
               _playerData.Password = string.Empty;
               Save(true);
+              done();
             }
-            done();
           }));
         }
         else
@@ -324,13 +325,14 @@ namespace PrisaLin
 
     public void UpdateUserFromDBByGameCentrID(string gameCentrID, Action done, Action<string, bool> status)
     {
-      Query query = QueryBuilder.Build("gameCentrID", _playerData.GameCentrID, Operator.EQUALS);
+      Query query = QueryBuilder.Build("gameCentrID", gameCentrID, Operator.EQUALS);
       _storageService.FindDocumentsByQuery(gameDBName, usersCollection, query, new UserGCResponse((bool exist, string jdata, string dbID) =>
       {
         if (exist)
         {
 		      UpdateUserDataFromExist(jdata, dbID);
         }
+        done();
       }));
     }
 
