@@ -378,6 +378,11 @@ namespace PrisaLin
             int index = _calculateIndexStar.Calculate();
             // A star index beyond the configured systems yields null.
             _starSystemData = index < _configs.StarSystems.Count ? _configs.StarSystems[index] : null;
+            if (_starSystemData == null)
+            {
+                battleDone();
+                return;
+            }
 
             if (_indexBossDialog == INVALID_VALUE)
             {
