@@ -141,7 +141,7 @@ namespace PrisaLin
 			_regulars = regulars;
 
 			var systems = _configs.StarSystems;
-			StarSystemData currentStarSystem = _playerData.CurrentClasterIndex < systems.Count ? systems[_playerData.CurrentIndexInStarSystem] : null;
+			StarSystemData currentStarSystem = _playerData.CurrentIndexInStarSystem < systems.Count ? systems[_playerData.CurrentIndexInStarSystem] : null;
 
 			// The button state comes from the player data's reset-availability flag.
 			_resetButton.interactable = _playerData.IsResetAvaible;
