@@ -16,9 +16,12 @@ namespace PrisaLin
         /// </summary>
         public double Calculate()
         {
-            StarSystemData systemData = _playerData.CurrentClasterIndex < _configs.StarSystems.Count ?
+            StarSystemData systemData = _playerData.CurrentIndexInStarSystem < _configs.StarSystems.Count ?
         _configs.StarSystems [_playerData.CurrentIndexInStarSystem] :
         null;
+
+            if (systemData == null)
+                return 0;
 
             return systemData.coeffBoost * systemData.level;
         }
