@@ -183,7 +183,7 @@ namespace PrisaLin
       o.Add("timeCameraZoom", timeCameraZoom);
 
       o.Add("ammountBossPhrases", ammountBossPhrases);
-      o.Add("amountStarsInClaster", ammountStarsInClaster);
+      o.Add("ammountStarsInClaster", ammountStarsInClaster);
 
       // A Vector3 is stored as a three-element float array in x, y, z order. DeSerialize reads
       // indexes 0, 1 and 2 in that same order.
@@ -265,7 +265,7 @@ namespace PrisaLin
       // probability.
       rewardsAd = ParseUtils.ParseSerializeArray<BoostData>("rewardsAd", dic);
       timerLastGameTime = ParseUtils.Parse<int>("timerLastGameTime", dic, 0);
-      timeCameraZoom = ParseUtils.Parse("timeCameraZoom", dic, 1);
+      timeCameraZoom = ParseUtils.Parse("timeCameraZoom", dic, 1f);
 
       ammountBossPhrases = ParseUtils.Parse("ammountBossPhrases", dic, 20);
       ammountStarsInClaster = ParseUtils.Parse("ammountStarsInClaster", dic, 20);
