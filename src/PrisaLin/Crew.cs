@@ -264,7 +264,13 @@ namespace PrisaLin
                 for (int i = 0; i < crewList.Count; i++)
                 {
                     string nameFromData = crewList[i];
-                    CrewMember member = FindMember(nameFromData);
+                    int occurrence = 0;
+                    for (int j = 0; j < i; j++)
+                    {
+                        if (crewList[j] == nameFromData) occurrence++;
+                    }
+                    List<CrewMember> sameName = _membersDbg.FindAll(m => m.data.name == nameFromData);
+                    CrewMember member = occurrence < sameName.Count ? sameName[occurrence] : null;
                     if (member == null)
                     {
                         CrewMemberData memberData = _configs.FindRegulars(nameFromData);
