@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace PrisaLin{
 	/// <summary>
-	/// Crew timing and path-length settings. Only the six float fields are read back on load.
+	/// Crew timing and path-length settings. All fields are read back on load.
 	/// </summary>
 	[Serializable]
 	public class CrewStatesData : IDataSerializable{
@@ -57,8 +57,8 @@ namespace PrisaLin{
 		}
 
 		/// <summary>
-		/// The int path lengths and inspectCycles are not read here, so after a load they keep the
-		/// values they had before. A missing key loads as 0, not as the field default.
+		/// A missing float key loads as 0, not as the field default. A missing int key keeps the
+		/// value the field had before.
 		/// </summary>
 		public void DeSerialize(Dictionary<string, object> dic){
 			checkPathInterval = (float)ParseUtils.Parse<double>("checkPathInterval", dic, 0);
@@ -67,6 +67,12 @@ namespace PrisaLin{
 			talkDuration = (float)ParseUtils.Parse<double>("talkDuration", dic, 0);
 			minTalkInterval = (float)ParseUtils.Parse<double>("minTalkInterval", dic, 0);
 			showFraseDuration = (float)ParseUtils.Parse<double>("showFraseDuration", dic, 0);
+			lookForTransporterPathLength = ParseUtils.Parse<int>("lookForTransporterPathLength", dic, lookForTransporterPathLength);
+			lookForWorkPathLength = ParseUtils.Parse<int>("lookForWorkPathLength", dic, lookForWorkPathLength);
+			lookForWorkMinPathLength = ParseUtils.Parse<int>("lookForWorkMinPathLength", dic, lookForWorkMinPathLength);
+			lookForInspectingPathLength = ParseUtils.Parse<int>("lookForInspectingPathLength", dic, lookForInspectingPathLength);
+			lookForInspectingMinPathLength = ParseUtils.Parse<int>("lookForInspectingMinPathLength", dic, lookForInspectingMinPathLength);
+			inspectCycles = ParseUtils.Parse<int>("inspectCycles", dic, inspectCycles);
 		}
 
 	}
