@@ -41,10 +41,10 @@ namespace PrisaLin
 
         private void OnTick(object sender, EventArgs e)
         {
-            _timeleft -= Time.deltaTime;
+            _timeleft -= Time.unscaledDeltaTime;
             // This adds the rate for a single frame, scaled by timeScale, so pausing with
             // timeScale 0 gives 0. For example, frames of 0.02 s at scale 1 each add 50.
-            _accum += Time.timeScale / Time.deltaTime;
+            _accum += Time.timeScale / Time.unscaledDeltaTime;
             ++_frames;
 
             // Interval ended - start new interval

@@ -110,6 +110,7 @@ namespace UnityEngine
         internal static double fixedTime;
         internal static double realTime;
         internal static float frameDelta;
+        internal static float unscaledFrameDelta;
         internal static bool inFixedStep;
         private static int frames;
 
@@ -122,6 +123,12 @@ namespace UnityEngine
         public static float deltaTime
         {
             get { return inFixedStep ? fixedDeltaTime : frameDelta; }
+        }
+
+        // The frame's real step, whatever timeScale is.
+        public static float unscaledDeltaTime
+        {
+            get { return unscaledFrameDelta; }
         }
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -143,6 +150,7 @@ namespace UnityEngine
         {
             frames++;
             realTime += dt;
+            unscaledFrameDelta = dt;
             frameDelta = dt * timeScale;
             frameTime += frameDelta;
         }
@@ -156,7 +164,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             frameTime = fixedTime = realTime = 0;
-            frameDelta = 0f;
+            frameDelta = unscaledFrameDelta = 0f;
             inFixedStep = false;
             frames = 0;
             fixedDeltaTime = 0.02f;
