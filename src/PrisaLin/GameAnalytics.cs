@@ -391,7 +391,7 @@ namespace PrisaLin
 		{
 			Dictionary<string, object> dic = new Dictionary<string, object>
 			{
-				{ "avg_tap_speed", _buildConfig.Environment },
+				{ "avg_tap_speed", _inputManager.AvgTap.ToString() },
 				{ "coins", _playerWallet.MoneyData.softCurrency },
 				{ "Unobtanium", _playerWallet.MoneyData.hardCurrency },
 				{ "Intel", _playerWallet.MoneyData.intelCurrency },
