@@ -128,7 +128,7 @@ namespace PrisaLin
 
 		public void SnapToGrid()
 		{
-			_grid.SetToCell(_position, this);
+			_grid.SetToCell(GridPos, this);
 		}
 
         public void SnapToAxis()
