@@ -96,6 +96,7 @@ namespace Tests
 
             Assert.True(Active(player.VipRewardBoost.name));
             Assert.Equal(1, player.CurrentTask);
+            Assert.Equal(-1d, player.TaskCounter);
             Assert.False(Game.Field<Transform>(banner, "_taskGroup").gameObject.activeSelf);
             Assert.Empty(Game.Exceptions);
         });

@@ -194,16 +194,20 @@ namespace PrisaLin
             // first entry.
             _currentTaskIndex = data.CurrentTask != -1 ? data.CurrentTask : 0;
             _vipTask = null;
+            _isRandomTasks = data.IsRandomTasks;
             // A TaskCounter of -1 means no task was in progress at save time; any other value
             // restores that progress on a new task.
             if (data.TaskCounter != -1d)
             {
+                // GetVipTask steps the random index forward, so it is moved back one to get the saved task again.
+                var rndCount = _configs.VipRandomTasks.Count;
+                if (_isRandomTasks && _playerData.LastVipRndTask != -1 && rndCount > 0)
+                    _playerData.LastVipRndTask = (_playerData.LastVipRndTask + rndCount - 1) % rndCount;
                 _vipTask = GetVipTask();
                 _vipTask.Counter = data.TaskCounter;
 
                 InitVipTask();
             }
-            _isRandomTasks = data.IsRandomTasks;
         }
 
         private Task GetVipTask()
@@ -308,18 +312,19 @@ namespace PrisaLin
                 yield break;
             }
             bool confirmedTask = false;
+            _isStartedVipShip = false;
             // The guest ship stays while this predicate returns true, so setting confirmedTask
             // sends the ship away.
             _ship.ShowGuestShip(_configs.GuestShipPrefab, "Port", () => { }, () => !confirmedTask, null);
             _vipData = _configs.GetRandomVip();
 
-            // A task restored from a save may already be done. In that case it closes without any
-            // dialogs.
+            // A task restored from a save may already be done. In that case it goes straight to
+            // the finish bubble.
             if (_vipTask.IsComplete())
             {
                 confirmedTask = true;
                 _vipTask.CounterChanged -= OnCounterChanged;
-                AfterTaskDone();
+                _coroutine.StartCoroutine(WaitAndFinishTask());
             }
             else
             {
@@ -427,10 +432,10 @@ namespace PrisaLin
             // Moving to the next task must happen before the save, or the same task would be
             // offered again after a reload.
             _currentTaskIndex++;
+            // Cleared before the save, so the finished task's progress is not stored.
+            _vipTask = null;
             _saveManager.Save(true, false);
             AfterTaskDone();
-            // Cleared last, because AfterTaskDone and the save above still read _vipTask.
-            _vipTask = null;
         }
 
         protected virtual void OnBeginTask()
