@@ -57,7 +57,8 @@ namespace PrisaLin
             OnCloseWindow();
             // _baseView is only set once the resource callback has run, so closing before that
             // point has no view to close.
-            _baseView.CloseView();
+            if (_baseView != null)
+                _baseView.CloseView();
         }
 
         protected void SetView(IBaseView view)
