@@ -107,7 +107,7 @@ namespace PrisaLin
             }
 
             tmp_button.onClick.RemoveAllListeners();
-            if (onClick != null)
+            if (onClick != null && enable)
             {
                 tmp_button.onClick.AddListener(() => {
                     // The check uses the button's GameObject name, which is why InitItemObject and
