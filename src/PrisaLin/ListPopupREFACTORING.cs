@@ -46,10 +46,12 @@ namespace PrisaLin
 			else
 			{
 				var len = _items.Count - processes.Count;
-				// Shrinking only drops references from the end of the list; the removed objects
-				// stay in the hierarchy.
+				// Shrinking removes items from the end of the list and destroys their objects.
 				for (int i = 0; i < len; i++)
+				{
+					GameObject.Destroy(_items[_items.Count - 1].gameObject);
 					_items.RemoveAt(_items.Count - 1);
+				}
 			}
 		}
 
