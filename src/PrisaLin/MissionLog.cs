@@ -325,7 +325,6 @@ public class MissionLogData : DataContext, IDataSerializable, IJsonContext
                     BoostData  boostTmp = Configs.Instance.missionBoosts[statBoostIndex];
                     int chanceToGetBoost = UnityEngine.Random.Range(0, 100);
                     chanceToGetBoost += (int)(chanceToGetBoost  * boostProbability / 100);
-					chanceToGetBoost = 0;
                     if(chanceToGetBoost <= Configs.Instance.missionChanceBoost)
                     {
                         Debug.Log("###################  ADD BOOST");
