@@ -29,6 +29,7 @@ namespace PrisaLin
 			// The roll is 0 to 99 and passes when r <= probability: probability 0 still passes 1
 			// time in 100, and 99 or more always passes.
 			int r = UnityEngine.Random.Range (0, 100);
+			bool clickRevenueApplied = false;
 
 			// Every bonus of the same type is applied in turn, so percentages multiply. Two +10%
 			// bonuses on 100 give 110, then 121.
@@ -52,8 +53,11 @@ namespace PrisaLin
 					case ValueType.InstantPc:
 					case ValueType.InstantIc:
 					{
-						if (type == ValueType.InstantSc)
+						if (type == ValueType.InstantSc && !clickRevenueApplied)
+						{
 							 value *= calculateClickRevenue.GetClickRevenu().softCurrency ;
+							 clickRevenueApplied = true;
+						}
 
 						// A percentage bonus, rounded up: 50 with coef 10 gives 55.
 						value = Math.Ceiling( value + value * bonusses [i].coef / 100);
