@@ -80,12 +80,16 @@ public class MissionsPool : IMissionsPool
 
     public void Load()
     {
-        // Slots beyond the saved count keep their current value. They are not cleared.
+        // Slots beyond the saved count are cleared so they get refilled on demand.
         for (int i = 0; i < _missions.Length; i++)
         {
             if (i < _playerData.MissionsPoolLst.Count)
             {
                 _missions[i] = _playerData.MissionsPoolLst[i];
+            }
+            else
+            {
+                _missions[i] = null;
             }
         }
     }
