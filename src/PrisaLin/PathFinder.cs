@@ -128,9 +128,9 @@ namespace PrisaLin
 
             foreach (KeyValuePair<Vector3, PassableObject> cell in cells)
             {
-                // Cells whose WalkWaveIdx is below waveIdx - 1 belong to older fronts and do not
-                // spread.
-                if (cell.Value.WalkWaveIdx < waveIdx - 1)
+                // Cells whose wave index for the chosen mode is below waveIdx - 1 belong to older
+                // fronts and do not spread.
+                if ((byAir ? cell.Value.ShootWaveIdx : cell.Value.WalkWaveIdx) < waveIdx - 1)
                     continue;
 
                 Vector3 gridPos = cell.Key;
