@@ -170,6 +170,15 @@ namespace Tests
             Assert.Equal(Localization.GetString("maillogin_user_created_success"), Text(dlg, "errorHolder"));
             Assert.Equal("pilot@example.com", Game.Resolve<IPlayerData>().Mail);
             Assert.True(Game.Field<Button>(dlg, "logoutButton").interactable);
+
+            // Another device saved this account under another name; the next login loads it.
+            IPlayerData player = Game.Resolve<IPlayerData>();
+            string json = player.ToJson().Replace("\"userName\":\"" + player.UserName + "\"", "\"userName\":\"Other\"");
+            new com.shephertz.app42.paas.sdk.csharp.ServiceAPI("", "").BuildStorageService().UpdateDocumentByDocId("PRISALIN",
+                "users" + Game.Resolve<Common.IBuildConfig>().Environment, UserAccount.UserDbID, json, new StorageResponseSaveUser(() => { }, d => { }));
+            Press(dlg, "loginButton");
+            Assert.Equal(Localization.GetString("maillogin_user_updated"), Text(dlg, "errorHolder"));
+            Assert.Equal("Other", player.UserName);
             Assert.Empty(Game.Exceptions);
         });
 

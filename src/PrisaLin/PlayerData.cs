@@ -118,7 +118,11 @@ namespace PrisaLin
             set { taskCharacterName = value; }
         }
 
-        public int LastVipRndTask { get; set; }
+        public int LastVipRndTask
+        {
+            get { return lastVipRndTask; }
+            set { lastVipRndTask = value; }
+        }
 
         public string FacebookTokenTmp
         {
@@ -377,7 +381,11 @@ namespace PrisaLin
             get { return _ships.AsReadOnly(); }
         }
 
-        public int LastIndexSpaceEnvironment { get; set; }
+        public int LastIndexSpaceEnvironment
+        {
+            get { return lastIndexSpaceEnvironment; }
+            set { lastIndexSpaceEnvironment = value; }
+        }
 
         /// <summary>
         /// -1 is both the initial value and the reset value, and it is also the DeSerialize
@@ -639,8 +647,8 @@ namespace PrisaLin
         }
 
         /// <summary>
-        /// Decodes into a fresh pooled PlayerData and then copies every field that
-        /// GetType().GetFields() returns (public instance and static fields only) onto this object.
+        /// Decodes into a fresh pooled PlayerData and then copies every public and non-public
+        /// instance field of this type, except event delegates, onto this object.
         /// The temporary instance runs its own DeSerialize, so its PlayerChanged handlers and its
         /// Initialize step fire, not this object's.
         /// </summary>
@@ -652,8 +660,9 @@ namespace PrisaLin
             // UpdateOtherComponets is saved before the field copy and put back after it, so the
             // handlers subscribed to this object survive the copy.
             var tmpEvent = UpdateOtherComponets;
-            foreach (FieldInfo f in GetType().GetFields())
+            foreach (FieldInfo f in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) { continue; }
                 f.SetValue(this, f.GetValue(tmp));
             }
             UpdateOtherComponets = tmpEvent;      
@@ -1072,7 +1081,7 @@ namespace PrisaLin
 			vipRewardBoost.DeSerialize (rewardBoostDic);
 
 			currentTask = ParseUtils.Parse("currentTask", dic, 0);
-			taskCounter = ParseUtils.Parse("taskCounter", dic, -1);
+			taskCounter = ParseUtils.Parse("taskCounter", dic, -1d);
 
 			_achievements = ParseUtils.ParseList("achievements", dic, new List<string>());
 			achievementCounterStrs = ParseUtils.ParseList("achievementCounterStrs", dic, new List<string>());
