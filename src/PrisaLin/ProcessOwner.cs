@@ -426,6 +426,12 @@ namespace PrisaLin
             _processes.Clear();
             _boosts.Clear();
             _processesDic.Clear();
+            _activeWarp = null;
+            if (_isActiveAddBanner)
+            {
+                _isActiveAddBanner = false;
+                OnRemoveBoostAdvertisement();
+            }
             // When the save has no businesses, a new player starts with only the ship investment
             // at level 1.
             const string     def_process = INVESTMENT_SPACESHIP;
