@@ -293,14 +293,20 @@ namespace Tests
             Game.Start();
             Game.SkipTutorial();
             string before = Game.Resolve<IPlayerData>().UserName;
-            foreach (string name in new[] { "Z", new string('x', 128) })
+            var popup = OpenFromSettings<ProfilePopup>("_profileButton");
+            foreach (string name in new[] { "Z", new string('x', 128), "Zo" })
             {
-                var popup = Rename(name);
-                Assert.Equal("The name must have 1 to 128 letters", Game.Field<Text>(popup, "errorHolder").text);
-                Assert.Equal(before, Game.Resolve<IPlayerData>().UserName);
+                Game.Field<InputField>(popup, "input").text = name;
+                Game.Click(popup.transform.Find("ApplyButton").GetComponent<Button>());
+                if (name != "Zo")
+                {
+                    Assert.Equal("The name must have 1 to 128 letters", Game.Field<Text>(popup, "errorHolder").text);
+                    Assert.Equal(before, Game.Resolve<IPlayerData>().UserName);
+                    Assert.Same(popup, Game.Find<ProfilePopup>());
+                }
             }
-            Rename("Zo");
             Assert.Equal("Zo", Game.Resolve<IPlayerData>().UserName);
+            Assert.Null(Game.Find<ProfilePopup>());
         });
 
         [Fact]

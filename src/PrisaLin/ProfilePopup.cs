@@ -250,8 +250,8 @@ namespace PrisaLin {
         }
 
         /// <summary>
-        /// Valid names are saved before closing; for an invalid name the error text is set, but the
-        /// window is closed at the end in both cases.
+        /// Valid names are saved before closing; for an invalid name the error text is set and the
+        /// window stays open.
         /// </summary>
         public void OnApplyClick() {
 
@@ -261,6 +261,7 @@ namespace PrisaLin {
                 CloseView();
             } else {
                 OnNameChanged();
+                return;
             }
 
             _windowsManager.CloseWindow(_mediator);
