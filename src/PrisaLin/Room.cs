@@ -50,7 +50,7 @@ namespace PrisaLin
             Vector3 mySize = _boxCollider.size;
             Vector3 myCenter = _boxCollider.center;
             Vector3 myPos = transform.position + new Vector3(myCenter.x, 0, myCenter.y);
-            Vector3 otherPos = other.transform.position + other._boxCollider.center;
+            Vector3 otherPos = other.transform.position + new Vector3(other._boxCollider.center.x, 0, other._boxCollider.center.y);
             Vector3 otherSize = other._boxCollider.size;
             // Collider size.y is used as the footprint depth along world z. The >= and <=
             // comparisons let rooms that only touch at an edge count as apart.
