@@ -74,11 +74,17 @@ namespace PrisaLin
                 "easeType", iTween.EaseType.easeOutSine, "oncomplete", string.Empty));
 
             var offset = (Vector3) _configs.ShipsInfo[_playerData.CurrentShip].cameraOffset;
-            // Only zooming out recentres to zero; zooming in keeps the current position.
+            // Zooming out recentres to zero; zooming in returns to the ship camera offset.
             if (level == ZoomLevel.Far)
             {
                 iTween.ValueTo(gameObject, iTween.Hash(
                     "from", fromPos, "to", Vector3.zero, "time", _configs.TimeCameraZoom, "onUpdate", "UpdatePos",
+                    "easeType", iTween.EaseType.easeOutSine, "oncomplete", string.Empty));
+            }
+            else
+            {
+                iTween.ValueTo(gameObject, iTween.Hash(
+                    "from", fromPos, "to", offset, "time", _configs.TimeCameraZoom, "onUpdate", "UpdatePos",
                     "easeType", iTween.EaseType.easeOutSine, "oncomplete", string.Empty));
             }
 
