@@ -278,7 +278,7 @@ namespace PrisaLin
 
             if (Mathf.Abs(idx) > this.items.Count / 2)
             {
-                idx -= 10;
+                idx -= this.items.Count;
             }
 
             Vector3 pos = this.content.localPosition;
@@ -386,7 +386,7 @@ namespace PrisaLin
 
                     if (this.items.Count > 0)
                     {
-                        int i = -this.currentIndex + (this.CountVisible + this.cachedItemsCount);
+                        int i = -this.currentIndex - ((this.CountVisible + this.cachedItemsCount) / 2);
 
                         int k = this.GetindexItemFromRelative(i);
 
