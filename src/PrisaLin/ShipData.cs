@@ -45,8 +45,7 @@ namespace PrisaLin
 
 			dic.Add ("name", name);
 			dic.Add("figure", figure);
-			// Written under "rooms" but read from "roomTypes", so a round trip loses the room
-			// types.
+			// Written under "rooms"; read from "rooms", or from "roomTypes" when "rooms" is absent.
 			dic.Add ("rooms", roomTypes.ToArray());
 
 			double[] arr = { roomsOffset.x, roomsOffset.y};
@@ -61,7 +60,7 @@ namespace PrisaLin
 		{
 			name = ParseUtils.Parse ("name", dic, string.Empty);
 			figure = ParseUtils.Parse ("figure", dic, string.Empty);
-			roomTypes = ParseUtils.ParseList ("roomTypes", dic, new List<string>());
+			roomTypes = ParseUtils.ParseList ("rooms", dic, ParseUtils.ParseList ("roomTypes", dic, new List<string>()));
 			positions = ParseUtils.ParseSerializeArray<PositionData> ("positions", dic);
 			wallMasks = ParseUtils.ParseList ("wallMasks", dic, new List<string>());
 
