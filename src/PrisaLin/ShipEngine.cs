@@ -225,10 +225,9 @@ namespace PrisaLin
                 if(data.typeBonus == ValueType.WarpSpeed && _warpCoroutine != null)
                 {
                     _coroutine.StopCoroutine(_warpCoroutine);
+                    // Cleared only once the warp coroutine has been stopped.
+                    _warpCoroutine = null;
                 }
-                // Cleared for any removed boost, even one that is not a warp boost, while the
-                // coroutine keeps running.
-                _warpCoroutine = null;
             }
         }
 
