@@ -83,6 +83,8 @@ namespace PrisaLin
 
             UtilsMono.Wait(WAIT_TIME, delegate(int i)
             {
+                if (callbackFlash != null)
+                    callbackFlash();
                 end();
             });
         }
