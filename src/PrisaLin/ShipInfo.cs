@@ -52,8 +52,7 @@ namespace PrisaLin
 			dic.Add ("desc", desc);
 			dic.Add ("model", model);
 			dic.Add ("price", price.Serialize());
-			// Floats go out as plain values. Reading uses an int default, so a parse based on that
-			// default may drop the fraction.
+			// Floats go out as plain values. Reading uses a float default, so the fraction is kept.
 			dic.Add ("cameraOffset_x", cameraOffset.x);
 			dic.Add ("cameraOffset_y", cameraOffset.y);
 
@@ -82,8 +81,8 @@ namespace PrisaLin
 			var price_dic = ParseUtils.Parse("price", dic, new Dictionary<string, object>());
 			price.DeSerialize (price_dic);
 
-			cameraOffset.x = ParseUtils.Parse ("cameraOffset_x", dic, 0);
-			cameraOffset.y = ParseUtils.Parse ("cameraOffset_y", dic, 0);
+			cameraOffset.x = ParseUtils.Parse ("cameraOffset_x", dic, 0f);
+			cameraOffset.y = ParseUtils.Parse ("cameraOffset_y", dic, 0f);
 
 
 			// A missing or short colour array makes the indexing below throw, because the fallback
