@@ -65,7 +65,7 @@ namespace PrisaLin
 			boss = ParseUtils.Parse<string>("boss", dic, string.Empty);
 			needWarpSpeed = ParseUtils.Parse<bool>("needWarpSpeed", dic, false);
 			level = ParseUtils.Parse<int>("level", dic, 0);
-			coeffBoost = ((float)ParseUtils.Parse<int>("coeffBoost", dic, 1));
+			coeffBoost = ((float)ParseUtils.Parse<double>("coeffBoost", dic, 1d));
 			starName = ParseUtils.Parse<string>("name", dic, string.Empty);
 			indexColor = ParseUtils.Parse<int>("indexColor", dic, 0);
 		}
