@@ -77,6 +77,7 @@ namespace PrisaLin
 			_iapStore = iapStore;
 
 			_coroutineEngine = coroutineEngine;
+			_resourcesManager = resourcesManager;
 			_calculateIndexStar = calculateIndexStar;
             _poolManager = poolManager;
 
