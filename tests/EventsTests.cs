@@ -120,7 +120,7 @@ namespace Tests
             Game.Click(Named(Game.Find<TutorialHint>(), "_rewardButton"));
             Game.Tap(new Vector2(100, 100));
             string text = Game.Field<Text>(Game.Find<VipTaskComponent>(), "_taskText").text;
-            Assert.Equal(string.Format(Data.VipTasks[0].format, Data.VipTasks[0].count1), text);
+            Assert.Equal(string.Format(Data.VipTasks[0].format, Data.VipTasks[0].count1 - 1), text);
         });
 
         [Fact]

@@ -61,9 +61,9 @@ namespace PrisaLin
 				}
 				else
 				{
-					// The first cumulative event adds to -1, so it reaches count - 1; an event of
-					// 5 gives 4.
-					Counter += count;
+					// The first cumulative event starts from 0 rather than the -1 marker; an event of
+					// 5 gives 5.
+					Counter = (Counter == -1 ? 0 : Counter) + count;
 					if (IsComplete())
 						OnCompleteTask();
 				}
