@@ -25,10 +25,11 @@ namespace PrisaLin
 		public Transform unCheckedGroup;
 
 		/// <summary>
-		/// The base OnDisable is not called, so only the group visuals change here.
+		/// The base OnDisable is called, then the group visuals change here.
 		/// </summary>
 		protected override void OnDisable()
 		{
+			base.OnDisable();
 			if (groupDisabled)
 			{
 				groupDisabled.gameObject.SetActive(true);
@@ -41,6 +42,7 @@ namespace PrisaLin
 
 		protected override void OnEnable()
 		{
+			base.OnEnable();
 			if (groupDisabled)
 			{
 				groupDisabled.gameObject.SetActive(false);
