@@ -459,6 +459,13 @@ namespace PrisaLin
 
         private void OnPlayerChanged(object sender, EventArgs e)
         {
+            // The new player starts from the full locked set and no running step.
+            _CurrentStep = null;
+            _dicDisabledUIElts.Clear();
+            foreach (string elt in _disabledUIElts)
+            {
+                _dicDisabledUIElts[elt] = 0;
+            }
             Load(_playerData);
         }
 
