@@ -64,6 +64,7 @@ namespace PrisaLin
 				// space.
 				if (_target.transform is RectTransform)
 				{
+					_imageArrow.gameObject.SetActive(true);
 					transform.position = _target.transform.position;
 					_imageArrow.transform.localPosition = _offset;
 				}
