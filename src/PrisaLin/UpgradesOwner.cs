@@ -142,7 +142,7 @@ namespace PrisaLin {
             foreach (var shipInfo in _configs.ShipsInfo) {
                 // Ships with level 0 or below are never unlocked here.
                 if (shipInfo.level > 0 && shipInfo.level <= invest.improvement) {
-                    if (_playerData.GetShipStatus(shipInfo.name) != ItemState.New) {
+                    if (_playerData.GetShipStatus(shipInfo.name) == ItemState.Locked) {
                         isNewUpgradesAvailable = true;
                         _playerData.AddNewShip(shipInfo.name);
                         OnAvaibleNewShip(shipInfo);
