@@ -92,6 +92,7 @@ namespace PrisaLin
 
 			if(string.IsNullOrEmpty(p))
 			{
+				_lastText = string.Empty;
 				_taskGroup.gameObject.SetActive(false);
 			}
 			else
