@@ -34,7 +34,7 @@ namespace PrisaLin
         public void CreateWindow(LogicAtomWindow windowType, bool isModal = false, Action<IWindow> callbackDone = null, params object[] args)
         {
             // The flag only goes from false to true here; it is cleared when a queued modal window
-            // closes.
+            // closes, or when the queued window turns out not to be modal.
             if (!isOpenModal) {
                 isOpenModal = isModal;
             }
@@ -66,12 +66,14 @@ namespace PrisaLin
                     IWindow window = _factory.Create(windowType, args);
                     if (window.IsModal)
                     {
-                        // The handler is never unsubscribed, so it stays attached and runs again
-                        // on later closes of windows of the same type.
-                        BeforeCloseWindow += (obj, arg) =>
+                        // The handler unsubscribes itself when its window closes, so it runs only
+                        // once.
+                        EventHandler<EventArgsGeneric<IWindow>> onClose = null;
+                        onClose = (obj, arg) =>
                         {
                             if (window.TypeWindow == arg.SomeObject.TypeWindow)
                             {
+                                BeforeCloseWindow -= onClose;
                                 _playerEventListener.SetPlayerEvent(TypeOfPlayerEvent.close_menu);
                                 isOpenModal = false;
                                 // Releasing the command lets the processor start the next queued
@@ -79,10 +81,12 @@ namespace PrisaLin
                                 callbackWndDone();
                             }
                         };
+                        BeforeCloseWindow += onClose;
                     }
                     else
                     {
                         // A non-modal window created through the queue releases it at once.
+                        isOpenModal = false;
                         callbackWndDone();
                     }
                     if (callbackDone != null)
