@@ -36,7 +36,10 @@ public class ShipAnimation : MonoBehaviour {
 	public void PlayHyperJump()
 	{		
 		animator.SetTrigger("hyper_jump");
-		idleAnimator.SetTrigger("hyper_jump");
+		if(idleAnimator)
+		{
+			idleAnimator.SetTrigger("hyper_jump");
+		}
 	}
 
 	internal void SetAnimator (Animator _animator)
