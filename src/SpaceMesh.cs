@@ -95,7 +95,7 @@ public class SpaceMesh : MonoBehaviour
         // ignores ColorFon and ColorLight.
         if (isRandomColorFon)
         {
-            ColorBackground = Random.ColorHSV(0, 360, 1, 1, 1, 1);
+            ColorBackground = Random.ColorHSV(0, 1, 1, 1, 1, 1);
             ColorLight = Color.white;
         }
         else
@@ -134,6 +134,7 @@ public class SpaceMesh : MonoBehaviour
         {
             Dictionary<string, object> dt = new Dictionary<string, object>();
             meshDataArr[i].Save(dt);
+            datas.Add(dt);
         }
 
         dic.Add("data", datas.ToArray());
@@ -349,9 +350,8 @@ public class SpaceMesh : MonoBehaviour
                 var sp = (dicSprites[templates[i].spriteNameFon]);
                 var dt = CreateData(ref lastIndex, sp);
                 meshDataArr.Add(dt);
+                lastIndex = lastIndex + 4;
             }
-           
-            lastIndex = lastIndex + 4;
         }
 
         UpdateGeometry(vertices, uvs);
