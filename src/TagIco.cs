@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using PrisaLin;
 
@@ -58,9 +59,9 @@ internal class TagIco : IBaseTag
                 // Matching uses Contains, so "offset_x=" and "offset_y=" don't trigger this
                 // because they have no "s=" in them, but any token containing "r=" or "s=" does.
                 if (arr[i].Contains("s="))
-                    float.TryParse(arr[i].Replace("s=", string.Empty), out Scale);
+                    float.TryParse(arr[i].Replace("s=", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out Scale);
                 if (arr[i].Contains("r="))
-                    float.TryParse(arr[i].Replace("r=", string.Empty), out Rotate);
+                    float.TryParse(arr[i].Replace("r=", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out Rotate);
                 if (arr[i].Contains("flip_x"))
                     FlipX = true;
                 if (arr[i].Contains("flip_y"))
@@ -68,12 +69,12 @@ internal class TagIco : IBaseTag
 
                 if (arr[i].Contains("offset_x"))
                 {
-                    float.TryParse(arr[i].Replace("offset_x=", string.Empty), out offsetX);
+                    float.TryParse(arr[i].Replace("offset_x=", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out offsetX);
                 }
 
                 if (arr[i].Contains("offset_y"))
                 {
-                    float.TryParse(arr[i].Replace("offset_y=", string.Empty), out offsetY);
+                    float.TryParse(arr[i].Replace("offset_y=", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out offsetY);
                 }
             }
         }
