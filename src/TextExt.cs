@@ -277,9 +277,8 @@ public class TextExt : Text
                 }
 
 
-                // Only x is shifted, so a rotated icon stays vertically centred on y = 0 of the
-                // text space, not on the line.
-                Vector3 add1 = new Vector3(v0.position.x + ((maxX - minX) * 0.5f), 0, 0);
+                // The rotated icon is centred vertically on its placeholder glyph.
+                Vector3 add1 = new Vector3(v0.position.x + ((maxX - minX) * 0.5f), (v0.position.y + v3.position.y) * 0.5f, 0);
 
                 v00 += add1;
                 v11 += add1;
@@ -359,7 +358,7 @@ public class TextExt : Text
 
         
 
-        // When every tag lacks sprite data the icon mesh keeps its previous geometry.
+        // When no icon quads were built the icon mesh is cleared.
         if (vectorXYZ.Count > 0)
         {
             this.meshFilterIcons.sharedMesh.vertices = vectorXYZ.ToArray();
@@ -367,6 +366,10 @@ public class TextExt : Text
             this.meshFilterIcons.sharedMesh.uv = vectorUV.ToArray();
             this.meshFilterIcons.sharedMesh.UploadMeshData(false);
             this.meshRendererIcons.sharedMaterial.mainTexture = this.atlasIcon.Material.mainTexture;
+        }
+        else
+        {
+            this.meshFilterIcons.sharedMesh.Clear();
         }
 
         toFill.AddUIVertexStream(verts, indExt);
