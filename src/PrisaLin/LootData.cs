@@ -27,7 +27,7 @@ namespace PrisaLin {
 		public  void DeSerialize(Dictionary<string, object> dic){
 			// Missing "lifeTime" falls back to the same 20 seconds as the field default, so old
 			// saves keep the usual lifetime.
-			lifeTime = ParseUtils.Parse("lifeTime", dic, 20);
+			lifeTime = ParseUtils.Parse("lifeTime", dic, 20f);
 			Dictionary<string, object> tmpDic =
 				ParseUtils.Parse("revenue", dic, new Dictionary<string, object>());
 			// Revenue is not reset here, unlike CurrencyIAPData, so keys missing from the saved
