@@ -251,7 +251,7 @@ namespace PrisaLin
                 last.Stop();
                 last.clip = null;
             } else {
-                Instance.musicFade = Instance.StartCoroutine( Instance.FadeIn(last, () => { 
+                Instance.musicFade = Instance.StartCoroutine( Instance.FadeOut(last, () => { 
                     last.Stop();
                     last.clip = null;
                 } ));
@@ -261,13 +261,13 @@ namespace PrisaLin
             if( clip != null ) {
                 Instance.currentActive.clip = clip;
                 Instance.currentActive.Play();
-                Instance.StartCoroutine( Instance.FadeOut(Instance.currentActive, Instance.musicVolume, () => { 
+                Instance.StartCoroutine( Instance.FadeIn(Instance.currentActive, Instance.musicVolume, () => { 
                 }, time));                
             }
         }
 
 
-        IEnumerator FadeIn(AudioSource src, System.Action done, float time = 0.5f )
+        IEnumerator FadeOut(AudioSource src, System.Action done, float time = 0.5f )
         {
             // A volume of zero skips the loop, avoiding division by zero.
             if(src.volume > 0)
@@ -286,7 +286,7 @@ namespace PrisaLin
             yield return 0;
         }
 
-        IEnumerator FadeOut(AudioSource src, float value, System.Action done, float time = 0.5f )
+        IEnumerator FadeIn(AudioSource src, float value, System.Action done, float time = 0.5f )
         {
             float prm = value - src.volume;
             float delta = 0.5f;
@@ -328,11 +328,11 @@ namespace PrisaLin
 
             // Taken before the fade so the track comes back to this level.
             float current = Instance.musicVolume;
-            Instance.StartCoroutine( Instance.FadeIn(Instance.currentActive, () => {
+            Instance.StartCoroutine( Instance.FadeOut(Instance.currentActive, () => {
                 if(holdTime > 0) {
                     UtilsMono.Wait(holdTime, (p) => {
                         
-                         Instance.StartCoroutine( Instance.FadeOut(Instance.currentActive, current, () => { 
+                         Instance.StartCoroutine( Instance.FadeIn(Instance.currentActive, current, () => { 
                         }, fadeInTime));
                     }, 0);
                 }
@@ -347,7 +347,7 @@ namespace PrisaLin
             }
 
             float current = Instance.musicVolume;
-            Instance.StartCoroutine( Instance.FadeOut(Instance.currentActive, Instance.musicVolume, () => { 
+            Instance.StartCoroutine( Instance.FadeIn(Instance.currentActive, Instance.musicVolume, () => { 
             }, fadeOutTime));
         }
 
