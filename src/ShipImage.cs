@@ -1,39 +1,26 @@
 using UnityEngine;
-using System.Collections.Generic;
-using System;
-using UnityEngine.UI;
 
-[Serializable]
-public class ImgLayers
+public class ShipImage : MonoBehaviour
 {
-	[SerializeField]
-	private List<int> hueSet = new List<int>();
-}
+    private const string HUE_SHIFT = "_HueShift";
+    private const string HSV_SHADER = "Custom/HSVShader";
 
-public class CharacterComponent : MonoBehaviour
-{
-    Image[] images;
-    Material mat;
+    private SpriteRenderer rend;
 
-	/// <summary>
-	/// The HSV material goes on the second Image found in children, so at least two Images are
-	/// needed.
-	/// </summary>
-	void Start() {
-		images = GetComponentsInChildren<Image>();
-		mat = new Material (Shader.Find ("Custom/HSVShader"));
+    private void Awake()
+    {
+        rend = GetComponent<SpriteRenderer>();
+        // Each renderer gets its own HSV-shader material, and hue is then set per renderer through
+        // a property block.
+        rend.sharedMaterial = new Material(Shader.Find(HSV_SHADER));
+    }
 
-		images [1].material = mat;
-	}
-
-	/// <summary>
-	/// The layer only gets a bounds check; the hue always goes to the one shared material.
-	/// </summary>
-	public void SetColor(int layer, float hue)
-	{
-        if (layer < images.Length)
-        {
-			mat.SetFloat ("_HueShift", hue);
-        }
-	}
+    public void SetColor(float hueColor)
+    {
+        MaterialPropertyBlock props = new MaterialPropertyBlock();
+       
+        rend.GetPropertyBlock(props);
+        props.SetFloat(HUE_SHIFT, hueColor);
+        rend.SetPropertyBlock(props);
+    }
 }
