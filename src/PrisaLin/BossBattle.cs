@@ -425,9 +425,6 @@ namespace PrisaLin
                         AudioManager.PlayAmbience(Resources.Load<AudioClip>(Common.ResourcesConfig.GetPath("env_start_boss_battle")));
                     });
 
-                    string name = string.Empty;
-                    name = string.Format(Localization.GetString("Win {0}!"), _starSystemData.boss);
-
                     var bossData = HelpersUtils.GetBossData(_starSystemData.boss, _playerData, _configs);
                     if (bossData != null)
                     {
