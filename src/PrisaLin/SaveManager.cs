@@ -37,7 +37,7 @@ namespace PrisaLin
 
         public void Initialize()
         {
-            _timerSaveInterval = new Timer(_configs.SaveUserInterval, TimerType.SaveUserInterval, (int) 0);
+            _timerSaveInterval = new Timer(_configs.SaveUserInterval, TimerType.SaveUserInterval, 0);
             _startGame.StartEvent += OnStartGame;
         }
 
@@ -132,7 +132,7 @@ namespace PrisaLin
 
             // Every 3 seconds BeforeSaving is raised without writing, so listeners can push
             // current state into player data between saves.
-            Timer timerCollect = new Timer(3f, TimerType.CollectPlayerData, (int) 0);
+            Timer timerCollect = new Timer(3f, TimerType.CollectPlayerData, 0);
             timerCollect.AutoReset = true;
             timerCollect.Elapsed += OnCollect;
             timerCollect.Start();
