@@ -5,8 +5,8 @@ using PrisaLin;
 public class RoomMapData : IDataSerializable
 {
     public TypeOfRoom typeOfRoom;
-    public int dimensionX = 9;
-    public int dimensionY = 9;
+    public int dimensionX = DIMENSION;
+    public int dimensionY = DIMENSION;
     public int cellWidth = 45;
     public int cellHeight = 45;
     public const int DIMENSION = 9;

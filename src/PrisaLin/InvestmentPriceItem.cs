@@ -11,8 +11,8 @@ namespace PrisaLin
     {
         const int MAX_MULTIPLIER = 100;
 
-        double[] pricesX100 = new double[100];
-        double[] revenuByLevelX100 = new double[100];
+        double[] pricesX100 = new double[MAX_MULTIPLIER];
+        double[] revenuByLevelX100 = new double[MAX_MULTIPLIER];
         double lastRevenu = -1;
         bool isFirstinitPrices = true;
 

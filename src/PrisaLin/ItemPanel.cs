@@ -29,9 +29,9 @@ namespace PrisaLin
 
         protected Action onContract = () => { };
 
-        public float foldoutHeight = 470;
+        public float foldoutHeight = HEIGHT;
 
-        public float preffered_height = 200;
+        public float preffered_height = PREFFERED_HEIGHT;
 
         public float foldout_height_addon = 200;
 

@@ -142,7 +142,7 @@ namespace PrisaLin
                     if(index < 0)
                     {
                         index = 0;
-                        i = 6;
+                        i = MAX_COUNT_STARS;
 
                         // This offset is overwritten a few lines below, whatever it is set to
                         // here.
