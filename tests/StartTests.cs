@@ -36,6 +36,7 @@ namespace Tests
                 Assert.True(File.Exists(Path.Combine(Game.SaveFolder, "playerdata.json")));
                 Assert.True(File.Exists(Path.Combine(Game.SaveFolder, "statisticsmanager.json")));
                 AppContext.SetData("saved", Game.Resolve<IPlayerWallet>().MoneyData.softCurrency);
+                AppContext.SetData("account", UserAccount.UserDbID);
             });
             Sandbox.Run(static () =>
             {
@@ -43,6 +44,13 @@ namespace Tests
                 double saved = (double)AppContext.GetData("saved");
                 Assert.True(saved >= 12345);
                 Assert.Equal(saved, Game.Resolve<IPlayerWallet>().MoneyData.softCurrency);
+
+                // This server has no document under the stored account, so the start makes a new one.
+                Assert.NotEqual((string)AppContext.GetData("account"), UserAccount.UserDbID);
+                bool found = false;
+                new com.shephertz.app42.paas.sdk.csharp.ServiceAPI("", "").BuildStorageService().FindDocumentById("PRISALIN",
+                    "users" + Game.Resolve<Common.IBuildConfig>().Environment, UserAccount.UserDbID, new StorageResponseDoc((ok, json) => found = ok));
+                Assert.True(found);
             }, laterStart: true);
         }
 
