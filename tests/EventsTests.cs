@@ -96,6 +96,7 @@ namespace Tests
 
             Assert.True(Active(player.VipRewardBoost.name));
             Assert.Equal(1, player.CurrentTask);
+            Assert.Equal(-1d, player.TaskCounter);
             Assert.False(Game.Field<Transform>(banner, "_taskGroup").gameObject.activeSelf);
             Assert.Empty(Game.Exceptions);
         });
@@ -119,7 +120,7 @@ namespace Tests
             Game.Click(Named(Game.Find<TutorialHint>(), "_rewardButton"));
             Game.Tap(new Vector2(100, 100));
             string text = Game.Field<Text>(Game.Find<VipTaskComponent>(), "_taskText").text;
-            Assert.Equal(string.Format(Data.VipTasks[0].format, Data.VipTasks[0].count1), text);
+            Assert.Equal(string.Format(Data.VipTasks[0].format, Data.VipTasks[0].count1 - 1), text);
         });
 
         [Fact]

@@ -189,8 +189,18 @@ namespace Tests
             Sandbox.Run(static () =>
             {
                 Game.Start();
+                Game.Resolve<IPlayerWallet>().Add(new MoneyData { softCurrency = 10000 }, true);
                 OpenFromSettings<AchievementsListPopup>("_achievementsButton");
                 Assert.Equal("Taps: 100", Game.Field<Text>(AchievementRow("Taps"), "text").text);
+
+                double hard = Wallet.MoneyData.hardCurrency;
+                AchievementItemPanel coins = AchievementRow("Coins");
+                for (int level = 0; level < 4; level++)
+                {
+                    Game.Click(Game.Field<Button>(coins, "button"));
+                }
+                Assert.Equal(hard + 2 + 4 + 6, Wallet.MoneyData.hardCurrency);
+                Assert.False(Game.Field<Button>(coins, "button").gameObject.activeSelf);
             }, laterStart: true);
         }
 
@@ -283,14 +293,20 @@ namespace Tests
             Game.Start();
             Game.SkipTutorial();
             string before = Game.Resolve<IPlayerData>().UserName;
-            foreach (string name in new[] { "Z", new string('x', 128) })
+            var popup = OpenFromSettings<ProfilePopup>("_profileButton");
+            foreach (string name in new[] { "Z", new string('x', 128), "Zo" })
             {
-                var popup = Rename(name);
-                Assert.Equal("The name must have 1 to 128 letters", Game.Field<Text>(popup, "errorHolder").text);
-                Assert.Equal(before, Game.Resolve<IPlayerData>().UserName);
+                Game.Field<InputField>(popup, "input").text = name;
+                Game.Click(popup.transform.Find("ApplyButton").GetComponent<Button>());
+                if (name != "Zo")
+                {
+                    Assert.Equal("The name must have 1 to 128 letters", Game.Field<Text>(popup, "errorHolder").text);
+                    Assert.Equal(before, Game.Resolve<IPlayerData>().UserName);
+                    Assert.Same(popup, Game.Find<ProfilePopup>());
+                }
             }
-            Rename("Zo");
             Assert.Equal("Zo", Game.Resolve<IPlayerData>().UserName);
+            Assert.Null(Game.Find<ProfilePopup>());
         });
 
         [Fact]

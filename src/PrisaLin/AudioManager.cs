@@ -43,6 +43,8 @@ namespace PrisaLin
 
         private AudioSource currentActive       = null;
 
+        private Coroutine musicFade             = null;
+
         private float _soundFxVolume    = 0.5f;
 
         private float _musicVolume      = 0.2f;
@@ -241,11 +243,15 @@ namespace PrisaLin
 
             // Even without the fade-out, the new track still rises from its source's current
             // volume.
+            if(Instance.musicFade != null) {
+                Instance.StopCoroutine(Instance.musicFade);
+                Instance.musicFade = null;
+            }
             if(withoutFade) {
                 last.Stop();
                 last.clip = null;
             } else {
-                Instance.StartCoroutine( Instance.FadeIn(last, () => { 
+                Instance.musicFade = Instance.StartCoroutine( Instance.FadeOut(last, () => { 
                     last.Stop();
                     last.clip = null;
                 } ));
@@ -255,20 +261,20 @@ namespace PrisaLin
             if( clip != null ) {
                 Instance.currentActive.clip = clip;
                 Instance.currentActive.Play();
-                Instance.StartCoroutine( Instance.FadeOut(Instance.currentActive, Instance.musicVolume, () => { 
+                Instance.StartCoroutine( Instance.FadeIn(Instance.currentActive, Instance.musicVolume, () => { 
                 }, time));                
             }
         }
 
 
-        IEnumerator FadeIn(AudioSource src, System.Action done, float time = 0.5f )
+        IEnumerator FadeOut(AudioSource src, System.Action done, float time = 0.5f )
         {
             // A volume of zero skips the loop, avoiding division by zero.
             if(src.volume > 0)
             {
-                // Volume v drops at time/v per second: v=0.2, time=0.5 gives 2.5/s, silent in
-                // about 0.08 s.
-                float delta = time/src.volume;
+                // Volume v drops at v/time per second: v=0.2, time=0.5 gives 0.4/s, silent in
+                // about 0.5 s.
+                float delta = src.volume/time;
                 while(src.volume > 0)
                 {
                     src.volume -= delta*Time.deltaTime;
@@ -280,16 +286,16 @@ namespace PrisaLin
             yield return 0;
         }
 
-        IEnumerator FadeOut(AudioSource src, float value, System.Action done, float time = 0.5f )
+        IEnumerator FadeIn(AudioSource src, float value, System.Action done, float time = 0.5f )
         {
             float prm = value - src.volume;
             float delta = 0.5f;
             // If volume is already at or above the target, the loop never runs and the line below
             // sets it exactly.
             if(prm > 0) {
-                // Rises at time/gap per second: from 0 to 0.2 with time 0.5 gives 2.5/s, about
-                // 0.08 s.
-                delta = Mathf.Abs(time/prm);
+                // Rises at gap/time per second: from 0 to 0.2 with time 0.5 gives 0.4/s, about
+                // 0.5 s.
+                delta = Mathf.Abs(prm/time);
             }
 
             while(src.volume < value)
@@ -322,11 +328,11 @@ namespace PrisaLin
 
             // Taken before the fade so the track comes back to this level.
             float current = Instance.musicVolume;
-            Instance.StartCoroutine( Instance.FadeIn(Instance.currentActive, () => {
+            Instance.StartCoroutine( Instance.FadeOut(Instance.currentActive, () => {
                 if(holdTime > 0) {
                     UtilsMono.Wait(holdTime, (p) => {
                         
-                         Instance.StartCoroutine( Instance.FadeOut(Instance.currentActive, current, () => { 
+                         Instance.StartCoroutine( Instance.FadeIn(Instance.currentActive, current, () => { 
                         }, fadeInTime));
                     }, 0);
                 }
@@ -341,7 +347,7 @@ namespace PrisaLin
             }
 
             float current = Instance.musicVolume;
-            Instance.StartCoroutine( Instance.FadeOut(Instance.currentActive, Instance.musicVolume, () => { 
+            Instance.StartCoroutine( Instance.FadeIn(Instance.currentActive, Instance.musicVolume, () => { 
             }, fadeOutTime));
         }
 

@@ -378,6 +378,11 @@ namespace PrisaLin
             int index = _calculateIndexStar.Calculate();
             // A star index beyond the configured systems yields null.
             _starSystemData = index < _configs.StarSystems.Count ? _configs.StarSystems[index] : null;
+            if (_starSystemData == null)
+            {
+                battleDone();
+                return;
+            }
 
             if (_indexBossDialog == INVALID_VALUE)
             {
@@ -419,9 +424,6 @@ namespace PrisaLin
                     {
                         AudioManager.PlayAmbience(Resources.Load<AudioClip>(Common.ResourcesConfig.GetPath("env_start_boss_battle")));
                     });
-
-                    string name = string.Empty;
-                    name = string.Format(Localization.GetString("Win {0}!"), _starSystemData.boss);
 
                     var bossData = HelpersUtils.GetBossData(_starSystemData.boss, _playerData, _configs);
                     if (bossData != null)
