@@ -298,6 +298,16 @@ namespace Tests
             Assert.Equal(2 * offered.Duration, boost.Duration);
             Game.Run(Data.MaxTimeShowAd + 1);
             Assert.True(adButton.activeSelf);
+
+            // An offer of a boost that is still running turns into coins, and the offer stays as configured.
+            Game.Resolve<IProcessOwner>().AddProcess(offered.GetClone(), false);
+            Game.Click(adButton.GetComponent<Button>());
+            Game.Run(2);
+            Game.Click(Named(Game.Find<AdvertisementsPopupSingle>(), "_buttonShowDouble"));
+            Game.Run(2);
+            Game.Click(Named(Game.Find<ConfirmPopupDouble>(), "button"));
+            Assert.Equal(new[] { offered.coef }, Game.Resolve<IBoostsOwner>().GetBoosts().Where(b => b.name == offered.name).Select(b => b.coef));
+            Assert.Equal(("InvestmentsIncome", 2f), (offered.type, offered.coef));
             Assert.Empty(Game.Exceptions);
         });
 

@@ -318,8 +318,8 @@ namespace PrisaLin
             var isExist = false;
             foreach( var b in boosts)
             {
-                // If the player already owns the drawn boost, it is turned into an instant
-                // soft-currency reward at coefficient 10, and the shared config object is changed.
+                // If the player already owns the drawn boost, a copy of it is turned into an
+                // instant soft-currency reward at coefficient 10.
                 if(firstBoost != null && b.name == firstBoost.name)
                 {
                     isExist = true;
@@ -328,6 +328,7 @@ namespace PrisaLin
             }
             if (isExist)
             {
+                firstBoost = firstBoost.GetClone();
                 firstBoost.type = ValueType.InstantSc.ToString();
                 firstBoost.coef = 10;
             }

@@ -115,6 +115,7 @@ namespace PrisaLin
             //  2.1 - если есть одна из бустинок - ставим рандомную лампочку  (пользователь не увидит, что это лампочка)
             if (flgFound == true)
             {
+                rewardDoubled = rewardDoubled.GetClone();
                 rewardDoubled.type = ValueType.InstantSc.ToString();
                 rewardDoubled.coef = 10F;
             }
