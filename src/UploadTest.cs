@@ -24,15 +24,17 @@ public class UploadTest : MonoBehaviour
     public int max = 2;
     public int offSet = 1;
 
-    private PrisaLin.FileResponse callBack = new PrisaLin.FileResponse(
-        (string a) => {},
-        (Dictionary<string, object> a) => {}
-    );
+    private PrisaLin.FileResponse callBack;
 
     // Use this for initialization
     void Start()
     {
         sp = new ServiceAPI(cons.apiKey, cons.secretKey);
+        callBack = new PrisaLin.FileResponse(
+            (string a) => {},
+            (Dictionary<string, object> a) => {},
+            new Common.ResourcesManager(gameObject.AddComponent<Common.CoroutineEngine>())
+        );
     }
 
     // Update is called once per frame

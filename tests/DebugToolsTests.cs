@@ -128,6 +128,12 @@ namespace Tests
             GUI.Click("Load JsonDoc");
             Game.Run(2f);
             Assert.Contains("'config'", upload.success);
+            string loaded = null, file = System.IO.Path.Combine(Game.SaveFolder, "config.json");
+            System.IO.File.WriteAllText(file, "{}");
+            new FileResponse(text => loaded = text, e => { }, Game.Resolve<Common.IResourcesManager>())
+                .OnSuccess(new com.shephertz.app42.paas.sdk.csharp.upload.Upload("config", "file://" + file));
+            Game.Run(2f);
+            Assert.Equal("{}", loaded);
 
             DbgScript dbg = GameObject.CreatePlaceholder("Dbg").GetComponent<DbgScript>();
             dbg.DbgTime("hello");

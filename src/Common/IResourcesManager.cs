@@ -8,5 +8,7 @@ namespace Common
         void GetResource(string name, Action<object> callback);
 
         void InstantiatePrefab(PrefabInstanceData data);
+
+        void LoadResource(LoadAsynchData data, Action<LoadAsynchData> callback);
     }
 }

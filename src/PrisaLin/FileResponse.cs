@@ -11,19 +11,22 @@ namespace PrisaLin
 		string result = string.Empty;
 		private Action<string> callback = (string a) => { };
 		private Action<Dictionary<string, object>> exception = (Dictionary<string, object> a) => { };
+		private Common.IResourcesManager resourcesManager;
 
 		/// <summary>
-		/// Private, so callers must supply both handlers.
+		/// Private, so callers must supply both handlers and the loader.
 		/// </summary>
 		private FileResponse()
 		{
 		}
 
 		public FileResponse(Action<string> _callback,
-		                    Action<Dictionary<string, object>> _exception)
+		                    Action<Dictionary<string, object>> _exception,
+		                    Common.IResourcesManager _resourcesManager)
 		{
 			callback = _callback;
 			exception = _exception;
+			resourcesManager = _resourcesManager;
 		}
 
 		public void OnSuccess(object obj)
@@ -46,6 +49,7 @@ namespace PrisaLin
 				Common.LoadAsynchData wWWData = new Common.LoadAsynchData ();
 				wWWData.wwwLoader = new WWW(fileUrl);
 				wWWData.callbackDone = OnFileLoaded;
+				resourcesManager.LoadResource(wWWData, OnFileLoaded);
 			}
 			else
 			{
