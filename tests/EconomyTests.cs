@@ -181,6 +181,10 @@ namespace Tests
             Game.Click(RowButton(popup, 1));
             Assert.NotNull(Owned(1));
             Assert.False(RowButton(popup, 1).interactable);
+            IInvestmentPriceCache prices = Game.Resolve<IProcessOwner>().GetPriceCache();
+            Assert.False(prices.CanImprove(Owned(1).Data.name, Wallet, 10));
+            Give(1e9);
+            Assert.True(prices.CanImprove(Owned(1).Data.name, Wallet, 10));
         });
 
         [Fact]

@@ -65,7 +65,8 @@ namespace PrisaLin
         }
 
         /// <summary>
-        /// Returns true for any input.
+        /// True when the wallet holds more soft currency than the total price of some number of
+        /// upgrades up to multiplier.
         /// </summary>
         public bool CanImprove(IPlayerWallet playerWallet, int multiplier)
         {
@@ -76,7 +77,7 @@ namespace PrisaLin
                     return true;
                 }
             }
-            return true;
+            return false;
         }
     }
 }
