@@ -264,8 +264,12 @@ namespace Tests
                 Assert.True(accButton.activeSelf);
 
                 double before = Money;
+                double earned = 0;
+                Game.Resolve<IPlayerEventsListener>().PlayerEvent += (sender, e) =>
+                    earned += e.SomeFirstObject == TypeOfPlayerEvent.earn_sc ? e.SomeSecondObject : 0;
                 Game.Click(accButton.GetComponent<Button>());
                 AssertMoney(before + offline);
+                Assert.Equal(offline, earned);
                 Assert.False(accButton.activeSelf);
                 Assert.Equal(0, Game.Resolve<IPlayerData>().AccumulatedMoney);
             }, laterStart: true);

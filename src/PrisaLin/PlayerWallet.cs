@@ -223,11 +223,10 @@ namespace PrisaLin
 
         private void FlyAndAddMultiple(MoneyData revenu, Vector3 fromPos)
         {
-            // Only soft currency is added. The earn_sc event then fires a second time on top of
-            // the one Add raises.
+            // Only soft currency is added. Add raises no event, so earn_sc fires once, below.
             if(revenu.softCurrency != 0)
             {
-                Add(revenu, true);
+                Add(revenu, false);
                 _playerEventsListener.SetPlayerEvent(TypeOfPlayerEvent.earn_sc, revenu.softCurrency);
             }
         }
