@@ -42,7 +42,7 @@ namespace PrisaLin
         /// Builds a data context and creates the window with it.
         /// </summary>
         public static void Show(IWindowsManager windowsManager, IProcessOwner processOwner,IPlayerWallet playerWallet, IPlayerData playerData, 
-            IConfigs configs, ICalculateIndexStar calculateIndexStar, BoostData reward, System.Action<bool> onSelectAction, bool insert )
+            IConfigs configs, ICalculateIndexStar calculateIndexStar, BoostData reward, System.Action<bool> onSelectAction, bool insert, ISaveManager saveManager )
         {
             var data = new PopupDataContext
                           {
@@ -52,7 +52,8 @@ namespace PrisaLin
                               SelectAction = onSelectAction,
                               PlayerData = playerData,
                               Configs = configs,
-                              CalculateIndexStar = calculateIndexStar
+                              CalculateIndexStar = calculateIndexStar,
+                              SaveManager = saveManager
                           };
             
             windowsManager.CreateWindow(LogicAtomWindow.AdvertisementsPopupDouble, true, null, data);
@@ -74,6 +75,7 @@ namespace PrisaLin
             _playerData = context.PlayerData;
             _configs = context.Configs;
             _calculateIndexStar = context.CalculateIndexStar;
+            _saveManager = context.SaveManager;
 
             // This passes the reward from the context, which also sets the reward field.
             SetReward(context.Reward, context.ModifiedMoneyByCrewMembers);
