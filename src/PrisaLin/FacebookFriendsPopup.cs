@@ -13,6 +13,7 @@ namespace PrisaLin
             PopupDataContext context = new PopupDataContext();
             context.Friends = friends;
             context.ResourcesManager = resourcesManager;
+            context.BackendService = backendService;
             popupsManager.CreateWindow(LogicAtomWindow.FacebookFriendsPopup, true, null, context);
         }
 
